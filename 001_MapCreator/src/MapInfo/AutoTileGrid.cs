@@ -1,0 +1,51 @@
+using Map;
+
+//grid of the autotile structs, gets tiles based on the auto tile datas
+namespace Map_Creator.MapInfo
+{
+    public class AutoTileGrid : TileStructGrid
+    {
+        /// <summary>
+        /// Only the auto-tile data is stored per cell; the indexer wraps it in a new AutoTile4 or
+        /// AutoTile5 on each read.
+        /// </summary>
+        AutoTileData[,] tiles;
+
+        public override TileStruct this[int x, int y]
+        {
+            get
+            {
+                AutoTileData autoData = tiles[x, y];
+
+                // An empty cell and a data type that is neither First nor Second both read back as
+                // null.
+                if (autoData == null)
+                    return null;
+
+                else if (autoData.Type == AutoTileType.First)
+                    return new AutoTile4(autoData);
+
+                else if (autoData.Type == AutoTileType.Second)
+                    return new AutoTile5(autoData);
+
+                return null;
+            }
+            set
+            {
+                // Writes of any other tile type are silently ignored.
+                if (value.Type == TileType.AutoTile4)
+                    tiles[x, y] = (value as AutoTile4).AutoData;
+
+                else if (value.Type == TileType.AutoTile5)
+                    tiles[x, y] = (value as AutoTile5).AutoData;
+            }
+        }
+
+        public AutoTileGrid(int x, int y)
+        {
+            this.Size = new Microsoft.Xna.Framework.Point(x, y);
+
+            tiles = new AutoTileData[x, y];
+        }
+    }
+}

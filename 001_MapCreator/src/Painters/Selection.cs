@@ -1,0 +1,89 @@
+using System;
+using System.Windows.Forms;
+using Map_Creator.XNA;
+using Microsoft.Xna.Framework;
+
+namespace Map_Creator.Painters
+{
+    public class Selection : IPainter
+    {
+        private Point _origin;
+        private Point _topLeft;
+        private Point _buttomRight;
+        private Point _previosPosition;
+        private Point _size;
+        private readonly int _tileSize;
+
+        public Selection(int tileSize, Point size = new Point())
+        {
+            _size = size;
+            _tileSize = tileSize;
+        }
+
+        public Rectangle Rectangle { get { return new Rectangle(_topLeft.X, _topLeft.Y, _size.X, _size.Y); } }
+
+        private void CalculateSize()
+        {
+            _size = new Point(_buttomRight.X - _topLeft.X, _buttomRight.Y - _topLeft.Y);
+        }
+
+        public Rectangle OnMouseDown(Point position, MouseButtons buttons)
+        {
+            // Other mouse buttons leave the selection unchanged and request no redraw.
+            if (buttons != MouseButtons.Left) return new Rectangle();
+            var previousTopLeft = _topLeft;
+            var previousButtomRight = _buttomRight;
+            _origin = new Point(position.X, position.Y);
+            _topLeft = _origin;
+            // Bottom-right is exclusive, one past the clicked tile, so a single click selects a
+            // 1x1 tile area.
+            _buttomRight = new Point(_topLeft.X + 1, _topLeft.Y + 1);
+            _previosPosition = _origin;
+            _size = new Point(1, 1);
+            // The returned redraw area covers both the previous and the new selection, so the old
+            // outline is erased. Example: old (2,2)-(5,5), click at (7,1) gives (2,1) to (8,5),
+            // size 6x4.
+            var newTopLeft = new Point(Math.Min(_topLeft.X, previousTopLeft.X), Math.Min(_topLeft.Y, previousTopLeft.Y));
+            var newButtomRight = new Point(Math.Max(_buttomRight.X, previousButtomRight.X), Math.Max(_buttomRight.Y, previousButtomRight.Y));
+            return new Rectangle(newTopLeft.X, newTopLeft.Y, newButtomRight.X - newTopLeft.X, newButtomRight.Y - newTopLeft.Y);
+        }
+
+        public Rectangle OnMouseMove(Point Position, MouseButtons buttons)
+        {
+            if (buttons != MouseButtons.Left) return new Rectangle();
+            // A move within the same tile changes nothing, so no redraw is requested.
+            if (Position == _previosPosition) return new Rectangle();
+            Point previousTopLeft = _topLeft;
+            Point previousSize = _size;
+            _previosPosition = Position;
+            _topLeft.X = Math.Min(_origin.X, Position.X);
+            _topLeft.Y = Math.Min(_origin.Y, Position.Y);
+            // The plus one keeps the tile under the cursor inside the selection whichever way the
+            // drag goes.
+            _buttomRight.X = Math.Max(_origin.X, Position.X) + 1;
+            _buttomRight.Y = Math.Max(_origin.Y, Position.Y) + 1;
+            CalculateSize();
+            return new Rectangle(Math.Min(_topLeft.X, previousTopLeft.X), Math.Min(_topLeft.Y, previousTopLeft.Y),
+                Math.Max(_size.X, previousSize.X), Math.Max(_size.Y, previousSize.Y));
+        }
+
+        public Rectangle OnMouseLeave()
+        {
+            return new Rectangle();
+        }
+
+        public Rectangle OnMouseUp()
+        {
+            return Rectangle.Empty;
+        }
+
+        public void OnDraw(XnaGraphics xnaGraphics, Rectangle destination)
+        {
+            var realRectangle = new Rectangle(_topLeft.X * _tileSize, _topLeft.Y * _tileSize, _size.X * _tileSize, _size.Y * _tileSize);
+            // Shrinking by one pixel keeps the outline inside the selected tiles. With tile size
+            // 32, two tiles give 64 pixels, drawn 63 wide.
+            realRectangle.Width--; realRectangle.Height--;
+            xnaGraphics.DrawRectangle(realRectangle, Color.Red);
+        }
+    }
+}
