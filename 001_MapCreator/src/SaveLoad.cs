@@ -172,6 +172,7 @@ namespace Map_Creator
                     stream.Read(read, 0, len);
                     lay.Name = Encoding.Unicode.GetString(read, 0, len);
                     lay.Node = new ExtendedTreeNode(lay.Name, NodeType.Layer, lay);
+                    lay.Node.ContextMenuStrip = new Map_Creator.MainForm.Controls.MenuStrips.LayerMenuStrip();
                     // The "Layers" group node is created the first time a layer is added, so a map
                     // with no layers has no such node.
                     if (!map.Node.Nodes.ContainsKey("Layers"))
@@ -237,7 +238,7 @@ namespace Map_Creator
                     }
                     XNA.GraphicsDeviceService service = XNA.GraphicsDeviceService.AddRef(System.IntPtr.Zero, 0, 0);
                     Texture2D tex = new Texture2D(service.GraphicsDevice, width, height);
-                    service.Release();
+                    service.Release(false);
                     tex.SetData(read2);
                     // The number of tiles per row and column is the image size divided by the tile
                     // size, rounded down. For example, a 256x96 image with 32-pixel tiles gives

@@ -24,7 +24,7 @@ namespace Map
 
         public virtual short Value {get;set;}
 
-        public TileType Type = TileType.Regular;
+        public TileType Type = TileType.Tile;
         public short TileSetIndex;
 
         /// <summary>

@@ -14,13 +14,13 @@ namespace Map_Creator.MapInfo
 
 		public AutoTile4(AutoTileData aData)
 		{
-			if(aData.Type != AutoTileType.TwoByTwo)
+			if(aData.Type != AutoTileType.AutoTile4)
 				throw new Exception("Bad AutoTileData Type");
 			Type = TileType.AutoTile4;
 			AutoData = aData;
 			// Uses the first tile present in the set, so at least one entry must be non-null or
 			// the next line fails.
-			TileStruct temp = Array.Find(AutoData.Tiles, t => t != null);
+			TileStruct temp = System.Array.Find(AutoData.Tiles, t => t != null);
 			
 			realValue = temp.Value;
 			TileSetIndex = temp.TileSetIndex;

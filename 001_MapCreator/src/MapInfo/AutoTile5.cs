@@ -24,7 +24,8 @@ namespace Map_Creator.MapInfo
 
         /// <summary>
         /// Source tile indices for the four quarters, in the same order as the Quarters rows; they
-        /// are only refreshed when the neighbour flags change.
+        /// start as the quarters of a tile with no neighbours and are only refreshed when the
+        /// neighbour flags change.
         /// </summary>
         public int[] CornerValues = new int[4];
 
@@ -32,12 +33,14 @@ namespace Map_Creator.MapInfo
         public AutoTile5(AutoTileData aData)
 		{
 			// Only a four-by-four set can supply every entry Quarters points at.
-			if(aData.Type != AutoTileType.FourByFour)
+			if(aData.Type != AutoTileType.Type5)
 				throw new Exception("Bad AutoTileData Type");
 			AutoData = aData;
 			// The tile set comes from the first entry of the auto data, so that entry must exist.
 			TileSetIndex = aData[0].TileSetIndex;
 			Type = TileType.AutoTile5;
+			for (int i = 0; i < 4; i++)
+				CornerValues[i] = AutoData[Quarters[i, 0]].Value;
 		}
 
         public override void DrawTile(SpriteBatch batch, MapStruct map, Rectangle destRect, Color color)

@@ -17,23 +17,26 @@ namespace Map_Creator.MapInfo
             {
                 AutoTileData autoData = tiles[x, y];
 
-                // An empty cell and a data type that is neither First nor Second both read back as
+                // An empty cell and a data type that is neither AutoTile4 nor Type5 both read back as
                 // null.
                 if (autoData == null)
                     return null;
 
-                else if (autoData.Type == AutoTileType.First)
+                else if (autoData.Type == AutoTileType.AutoTile4)
                     return new AutoTile4(autoData);
 
-                else if (autoData.Type == AutoTileType.Second)
+                else if (autoData.Type == AutoTileType.Type5)
                     return new AutoTile5(autoData);
 
                 return null;
             }
             set
             {
-                // Writes of any other tile type are silently ignored.
-                if (value.Type == TileType.AutoTile4)
+                // Null clears the cell; writes of any other tile type are silently ignored.
+                if (value == null)
+                    tiles[x, y] = null;
+
+                else if (value.Type == TileType.AutoTile4)
                     tiles[x, y] = (value as AutoTile4).AutoData;
 
                 else if (value.Type == TileType.AutoTile5)

@@ -25,6 +25,8 @@ namespace Map_Creator.MapInfo
                         // An auto tile needs its own instance because it keeps state for its own
                         // position.
                         return new AutoTile4((tiles[x, y] as AutoTile4).AutoData);
+                    case "AutoTile5":
+                        return new AutoTile5((tiles[x, y] as AutoTile5).AutoData);
                     default:
                         // Any other tile type reads as empty, so it is not pasted.
                         return null;

@@ -5,10 +5,8 @@ using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-using VIBlend.WinForms.DataGridView;
 
 
-using Map_Creator.MapInfo.Tiles;
 
 using Map_Creator.Painters;
 using Map_Creator.MainForm.Controls;
@@ -230,6 +228,7 @@ namespace Map_Creator.MapInfo
             var item = new ExtendedTreeNode(newLayer.Name, NodeType.Layer, newLayer);
             item.ImageIndex = 1;
             item.SelectedImageIndex = 1;
+            item.ContextMenuStrip = new MainForm.Controls.MenuStrips.LayerMenuStrip();
             newLayer.Node = item;
 
             // The "Layers" group node is created lazily when the first layer is added to the map's
@@ -287,14 +286,15 @@ namespace Map_Creator.MapInfo
 
         public bool IsTileSetUsed(TileSet tileSet)
         {
-            // Relies on this[level] finding a layer for every level from 0 to Levels-1.
+            // Relies on this[level] finding a layer for every level from 0 to Levels-1. Empty
+            // cells are null and use no tile set.
             for (int level = 0; level < Levels; level++)
             {
                 Layer layer = this[level];
 
                 for (int x = 0; x < GridSize.X; x++)
                     for (int y = 0; y < GridSize.Y; y++)
-                        if (layer[x, y].TileSetIndex == tileSet.Index)
+                        if (layer[x, y] != null && layer[x, y].TileSetIndex == tileSet.Index)
                             return true;
             }
 

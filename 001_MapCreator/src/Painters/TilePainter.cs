@@ -144,10 +144,11 @@ namespace Map_Creator.Painters
 
         public Rectangle OnMouseUp()
         {
-            // The finished stroke is recorded only after a paint actually started. Its tiles were
-            // already applied during the drag.
+            // The finished stroke is recorded once, only after a paint actually started. Its tiles
+            // were already applied during the drag.
             if (currentAction != null)
                 ActionHandler.MainActionHandler.AddAction(currentAction);
+            currentAction = null;
 
             return Rectangle.Empty;
         }

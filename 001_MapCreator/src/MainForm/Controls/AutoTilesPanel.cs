@@ -136,11 +136,11 @@ namespace Map_Creator.MainForm.Controls
             int tileSize = MapInfo.Map.SelectedMap.TileSize;
             TileSet set = MapInfo.Map.SelectedMap.CurrentTileSet;
 
-            for (int x = 0; x < set.DefinedAutoTiles.Size.X; x++)
+            for (int x = 0; x < DefinedTiles(set).Size.X; x++)
             {
-                for (int y = 0; y < set.DefinedAutoTiles.Size.Y; y++)
+                for (int y = 0; y < DefinedTiles(set).Size.Y; y++)
                 {
-                    Map.TileStruct tile = set.DefinedAutoTiles[x, y];
+                    Map.TileStruct tile = DefinedTiles(set)[x, y];
 
                     if (tile == null)
                         continue;
@@ -238,7 +238,22 @@ namespace Map_Creator.MainForm.Controls
             pos.Y = MathEx.Clamp(pos.Y, 0, this.Height - 1);
             Point tileLocation = new Point(pos.X / MapInfo.Map.SelectedMap.TileSize, pos.Y / MapInfo.Map.SelectedMap.TileSize);
 
-            TileSet set = MapInfo.Map.SelectedMap.CurrentTileSet;
+            EditTile(MapInfo.Map.SelectedMap.CurrentTileSet, tileLocation);
+        }
+
+        /// <summary>
+        /// The grid of defined tiles that this panel shows.
+        /// </summary>
+        protected virtual TileStructGrid DefinedTiles(TileSet set)
+        {
+            return set.DefinedAutoTiles;
+        }
+
+        /// <summary>
+        /// Opens the editor for the defined tile at tileLocation and records its result.
+        /// </summary>
+        protected virtual void EditTile(TileSet set, Point tileLocation)
+        {
             // Stays null when the cell is empty or holds another tile type; the editor is then
             // given null.
             AutoTileData data = null;
@@ -250,16 +265,16 @@ namespace Map_Creator.MainForm.Controls
             if (tile != null)
             {
                 // autotile 4
-                if (tile.Type == TileType.AutoTile2)
-                    data = new AutoTileData(AutoTileType.LowerAutoTile, ((AutoTile4)tile).AutoData.Tiles);
+                if (tile.Type == TileType.AutoTile4)
+                    data = new AutoTileData(AutoTileType.AutoTile4, ((AutoTile4)tile).AutoData.Tiles);
 
                 // autotile 5
-                else if (tile.Type == TileType.AutoTile3)
-                    data = new AutoTileData(AutoTileType.BlockAutoTile, ((AutoTile5)tile).AutoData.Tiles);
+                else if (tile.Type == TileType.AutoTile5)
+                    data = new AutoTileData(AutoTileType.Type5, ((AutoTile5)tile).AutoData.Tiles);
             }
 
             // show the editor
-            AutoTile4Editor editor = new AutoTile4Editor(set, data);
+            AutoTile5Editor editor = new AutoTile5Editor(set, data);
             // Modal; only OK records a change.
             DialogResult result = editor.ShowDialog();
 

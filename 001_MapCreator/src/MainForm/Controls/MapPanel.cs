@@ -138,6 +138,7 @@ namespace Map_Creator.MainForm.Controls
 												0,
 												RenderTargetUsage.PreserveContents);
 				painters[DrawMode.Select] = map.Selection;
+				painters[DrawMode.Paint] = new TilePainter(map);
 			}
 			else if (backBuffer != null)
 			{

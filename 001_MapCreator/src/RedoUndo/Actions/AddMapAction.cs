@@ -36,6 +36,7 @@ namespace Map_Creator.RedoUndo.Actions
 			map.Node = node;
 
 			node.ImageIndex = 0;
+			node.ContextMenuStrip = new Map_Creator.MainForm.Controls.MenuStrips.MapMenuStrip();
 			tree.Nodes.Add(node);
 
 			// Selecting happens only after the node is in the tree and linked to the map.

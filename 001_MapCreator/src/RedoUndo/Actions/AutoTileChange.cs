@@ -58,7 +58,7 @@ namespace Map_Creator.RedoUndo.Actions
             {
                 // A fresh tile object is built from the stored data each time, so repeated Do and
                 // Undo never share one instance.
-                case AutoTileType.Type4: tileSet.DefinedAutoTiles[destPosition] = new AutoTile4(newAutoTile); break;
+                case AutoTileType.AutoTile4: tileSet.DefinedAutoTiles[destPosition] = new AutoTile4(newAutoTile); break;
                 case AutoTileType.Type5: tileSet.DefinedAutoTiles[destPosition] = new AutoTile5(newAutoTile); break;
             }
 
@@ -77,7 +77,7 @@ namespace Map_Creator.RedoUndo.Actions
             }
             switch (oldAutoTile.Type)
             {
-                case AutoTileType.Type4: tileSet.DefinedAutoTiles[destPosition] = new AutoTile4(oldAutoTile); break;
+                case AutoTileType.AutoTile4: tileSet.DefinedAutoTiles[destPosition] = new AutoTile4(oldAutoTile); break;
                 case AutoTileType.Type5: tileSet.DefinedAutoTiles[destPosition] = new AutoTile5(oldAutoTile); break;
             }
 

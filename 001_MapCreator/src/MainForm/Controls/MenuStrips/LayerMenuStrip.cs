@@ -1,6 +1,4 @@
-using Map_Creator.Entities;
 using Map_Creator.MapInfo;
-using Map_Creator.Utilities;
 using Microsoft.Xna.Framework;
 using System;
 using System.Collections.Generic;
