@@ -354,6 +354,17 @@ namespace Microsoft.Xna.Framework.Graphics
         public void Draw(Texture2D texture, Rectangle destinationRectangle, Rectangle? sourceRectangle, Color color)
         {
             Rectangle source = sourceRectangle ?? new Rectangle(0, 0, texture.Width, texture.Height);
+            if (source.Width == 1 && source.Height == 1)
+            {
+                // One stretched pixel, as lines and filled rectangles are drawn: a plain fill, since
+                // scaling a single pixel blurs it away.
+                SD.Color pixel = texture.Bitmap.GetPixel(source.X, source.Y);
+                var tinted = new Color(pixel.R * pixel.A / 255, pixel.G * pixel.A / 255, pixel.B * pixel.A / 255, pixel.A);
+                tinted = new Color(tinted.R * color.R / 255, tinted.G * color.G / 255, tinted.B * color.B / 255, tinted.A * color.A / 255);
+                using (var brush = new SolidBrush(tinted.ToDrawing()))
+                    graphics.FillRectangle(brush, ToDrawing(destinationRectangle));
+                return;
+            }
             using (ImageAttributes attributes = Tint(color))
                 graphics.DrawImage(texture.Bitmap, ToDrawing(destinationRectangle), source.X, source.Y, source.Width, source.Height,
                                    GraphicsUnit.Pixel, attributes);
@@ -400,7 +411,6 @@ namespace Microsoft.Xna.Framework.Graphics
             matrix.Matrix33 = straight.A / 255f;
             var attributes = new ImageAttributes();
             attributes.SetColorMatrix(matrix);
-            attributes.SetWrapMode(WrapMode.TileFlipXY);
             return attributes;
         }
 

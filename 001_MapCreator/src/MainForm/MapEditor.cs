@@ -32,6 +32,8 @@ namespace Map_Creator.MainForm
             RedoUndoStrip.OnRedoUndo += OnRedoUndo;
             MapPanel.DrawModeChanged += OnDrawModeChanged;
             AnimationTimer.Tick += OnAnimationTick;
+            // A new tile set changes what every cell of the map draws.
+            TileSet.PrimaryTileSetChanged += map => MapPanel.Invalidate();
             OnDrawModeChanged(MapPanel.DrawMode);
         }
 

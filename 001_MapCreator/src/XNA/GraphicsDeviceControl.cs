@@ -87,7 +87,8 @@ namespace Map_Creator.XNA
 
             if (string.IsNullOrEmpty(beginDrawError))
             {
-                Draw(e);
+                // Mono does not clip the invalidated area to the control as Windows does.
+                Draw(new PaintEventArgs(e.Graphics, Drawing.Rectangle.Intersect(e.ClipRectangle, ClientRectangle)));
 
                 EndDraw();
             }
