@@ -183,10 +183,10 @@ namespace Map_creator
                 string cc = city[c];
 
                 
-                // Every user with a matching town is listed here, whatever their post count. Towns
-                // of two characters or fewer are skipped.
+                // Every user with a matching town and more posts than the limit is listed here.
+                // Towns of two characters or fewer are skipped.
                 for (int n = 0; n != max_v_signs_users; n ++)
-                    if (user_inform[n, 12].Length > 2)
+                    if (user_inform[n, 12].Length > 2 && posts_count[n] > limit_posts)
                        if (compares(cc, user_inform[n, 12]))
                             tmp += htmlAttr(user_inform[n, 0]) + " ,";
                 
