@@ -206,8 +206,14 @@ namespace Microsoft.Xna.Framework.Graphics
                                     Math.Max(1, presentationParameters.BackBufferHeight), PixelFormat.Format32bppArgb);
         }
 
+        /// <summary>
+        /// As in XNA, the back buffer's contents are discarded when drawing switches back to it.
+        /// </summary>
         public void SetRenderTarget(RenderTarget2D renderTarget)
         {
+            if (renderTarget == null && this.renderTarget != null)
+                using (SD.Graphics graphics = SD.Graphics.FromImage(backBuffer))
+                    graphics.Clear(SD.Color.Black);
             this.renderTarget = renderTarget;
         }
 

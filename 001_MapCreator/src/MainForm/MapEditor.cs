@@ -32,8 +32,8 @@ namespace Map_Creator.MainForm
             RedoUndoStrip.OnRedoUndo += OnRedoUndo;
             MapPanel.DrawModeChanged += OnDrawModeChanged;
             AnimationTimer.Tick += OnAnimationTick;
-            // A new tile set changes what every cell of the map draws.
-            TileSet.PrimaryTileSetChanged += map => MapPanel.Invalidate();
+            // A new tile set changes what every cell of the map and of the tiles tabs draws.
+            TileSet.PrimaryTileSetChanged += map => { MapPanel.Invalidate(); InvalidateAll(TilesPanels); };
             OnDrawModeChanged(MapPanel.DrawMode);
         }
 
@@ -176,7 +176,14 @@ namespace Map_Creator.MainForm
         private void OnRedoUndo(IRedoUndo sender, IAction action)
         {
             MapPanel.Invalidate();
-            TilesPanels.Invalidate(true);
+            InvalidateAll(TilesPanels);
+        }
+
+        private static void InvalidateAll(Control control)
+        {
+            control.Invalidate();
+            foreach (Control child in control.Controls)
+                InvalidateAll(child);
         }
 
         #endregion
