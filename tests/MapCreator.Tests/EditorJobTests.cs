@@ -160,8 +160,9 @@ namespace MapCreator.Tests
             editor.Tool("Grid");
             Assert.False(editor.Window.MapPanel.IsDrawGrid);
 
-            Editor.Mouse(editor.Window.MapPanel, "OnMouseWheel", MouseButtons.None, 5, 5, 120);
-            Editor.Mouse(editor.Window.MapPanel, "OnMouseWheel", MouseButtons.None, 5, 5, 240);
+            // The wheel reaches the focused control, the map panel's parent.
+            Editor.Mouse(editor.Window.MapPanel.Parent, "OnMouseWheel", MouseButtons.None, 5, 5, 120);
+            Editor.Mouse(editor.Window.MapPanel.Parent, "OnMouseWheel", MouseButtons.None, 5, 5, 240);
             Assert.Equal(19, editor.Map.ZoomedTileSize);
             Assert.Equal(new System.Drawing.Size(190, 152), editor.Window.MapPanel.Size);
             Editor.Mouse(editor.Window.MapPanel, "OnMouseDown", MouseButtons.Middle, 5, 5);

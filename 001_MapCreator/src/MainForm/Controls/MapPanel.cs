@@ -305,6 +305,17 @@ namespace Map_Creator.MainForm.Controls
 			}
 		}
 
+		/// <summary>
+		/// OnMouseEnter gives the focus to the parent, and Mono sends the wheel to the focused
+		/// control, not to the one under the mouse as Windows does: the parent's wheel zooms.
+		/// </summary>
+		protected override void OnParentChanged(EventArgs e)
+		{
+			base.OnParentChanged(e);
+			if (Parent != null)
+				Parent.MouseWheel += (sender, args) => OnMouseWheel(args);
+		}
+
 		protected override void OnMouseWheel(MouseEventArgs e)
 		{
 			int delta = Math.Abs(e.Delta);
