@@ -213,6 +213,17 @@ namespace Map_Creator.MainForm.Controls
             }
         }
 
+        /// <summary>
+        /// Mono opens a node's context menu before NodeMouseClick, so the node under a right click
+        /// is selected first, as Windows has it when the menu opens.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right && GetNodeAt(e.Location) != null)
+                SelectedNode = GetNodeAt(e.Location);
+            base.OnMouseDown(e);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
