@@ -26,7 +26,6 @@ namespace Microsoft.Xna.Framework
         public bool Equals(Point other) { return this == other; }
         public override bool Equals(object obj) { return obj is Point && this == (Point)obj; }
         public override int GetHashCode() { return X * 397 ^ Y; }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + "}"; }
     }
 
     public struct Rectangle : IEquatable<Rectangle>
@@ -61,7 +60,6 @@ namespace Microsoft.Xna.Framework
         public bool Equals(Rectangle other) { return this == other; }
         public override bool Equals(object obj) { return obj is Rectangle && this == (Rectangle)obj; }
         public override int GetHashCode() { return ((X * 397 ^ Y) * 397 ^ Width) * 397 ^ Height; }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + " Width:" + Width + " Height:" + Height + "}"; }
     }
 
     public struct Vector2
@@ -249,11 +247,9 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public Texture2D(GraphicsDevice graphicsDevice, int width, int height)
         {
-            GraphicsDevice = graphicsDevice;
             Bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb);
         }
 
-        public GraphicsDevice GraphicsDevice { get; private set; }
         public int Width { get { return Bitmap.Width; } }
         public int Height { get { return Bitmap.Height; } }
 
@@ -326,7 +322,7 @@ namespace Microsoft.Xna.Framework.Graphics
     /// <summary>
     /// Draws textures and text with System.Drawing into the target that is current at Begin.
     /// </summary>
-    public class SpriteBatch : IDisposable
+    public class SpriteBatch
     {
         SD.Graphics graphics;
 
@@ -394,8 +390,6 @@ namespace Microsoft.Xna.Framework.Graphics
             graphics.Restore(state);
         }
 
-        public void Dispose() { }
-
         GraphicsState Transform(Vector2 position, float rotation, Vector2 origin, Vector2 scale)
         {
             GraphicsState state = graphics.Save();
@@ -436,18 +430,17 @@ namespace Microsoft.Xna.Framework.Content
     public class ContentManager
     {
         readonly IServiceProvider services;
+        readonly string rootDirectory;
 
         public ContentManager(IServiceProvider serviceProvider, string rootDirectory)
         {
             services = serviceProvider;
-            RootDirectory = rootDirectory;
+            this.rootDirectory = rootDirectory;
         }
-
-        public string RootDirectory { get; set; }
 
         public T Load<T>(string assetName)
         {
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, RootDirectory, assetName);
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, rootDirectory, assetName);
             if (typeof(T) == typeof(SpriteFont))
             {
                 XDocument document = XDocument.Load(path + ".spritefont");

@@ -231,7 +231,7 @@ namespace MapCreator.Tests
             Editor.Drag(animatedTilesPanel, 16, 1, 0, 1, 0);
             editor.Tool("Paint");
             editor.DragOnMap(6, 6, 6, 6);
-            TileStructOf(editor, 6, 6);
+            Assert.IsType<AnimatedTile>(editor.Map.CurrentLayer[6, 6]);
             editor.Tool("Play");
             Assert.True(editor.Window.AnimationTimer.Enabled);
             AnimatedTile.GlobalFrame = 0;
@@ -239,11 +239,6 @@ namespace MapCreator.Tests
             Assert.Equal(6, editor.Map.CurrentLayer[6, 6].Value);
             editor.Tool("Stop");
             Assert.False(editor.Window.AnimationTimer.Enabled);
-        }
-
-        static void TileStructOf(Editor editor, int x, int y)
-        {
-            Assert.IsType<AnimatedTile>(editor.Map.CurrentLayer[x, y]);
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace Map_Creator.MainForm
         internal RedoUndoStrip RedoUndoStrip;
         internal ToolStripButton SelectButton, PaintButton, GridButton;
         internal Timer AnimationTimer = new Timer { Interval = 250 };
-        internal CopyGrid CopiedTiles;
+        private CopyGrid CopiedTiles;
         private Panel MapScrollPanel;
 
         public MapEditor()
@@ -55,29 +55,6 @@ namespace Map_Creator.MainForm
         internal void AddTileSet(string fileName)
         {
             ActionHandler.MainActionHandler.AddActionAndExecute(new AddTileSetAction(Map.SelectedMap, fileName));
-        }
-
-        internal void AddDataGrid(Type dataType, bool toTileSet)
-        {
-            Map map = Map.SelectedMap;
-            if (toTileSet)
-                map.CurrentTileSet.AddDataGrid(dataType, "Data Grid " + map.CurrentTileSet.DataGridCount);
-            else
-                map.AddDataGrid(dataType, "Data Grid " + map.DataGridCount);
-        }
-
-        internal void Copy()
-        {
-            Map map = Map.SelectedMap;
-            CopiedTiles = CopyGrid.Copy(map.CurrentLayer.data, map.Selection.Rectangle);
-        }
-
-        internal void Paste()
-        {
-            Map map = Map.SelectedMap;
-            ActionHandler.MainActionHandler.AddActionAndExecute(
-                new TilePaintAction(CopiedTiles, map.CurrentLayer, map.Selection.Rectangle));
-            MapPanel.Invalidate();
         }
 
         private void OnNewMap(object sender, EventArgs e)
@@ -126,8 +103,12 @@ namespace Map_Creator.MainForm
         {
             return (sender, e) =>
             {
-                if (Map.SelectedMap == null || (toTileSet && Map.SelectedMap.CurrentTileSet == null)) return;
-                AddDataGrid(dataType, toTileSet);
+                Map map = Map.SelectedMap;
+                if (map == null || (toTileSet && map.CurrentTileSet == null)) return;
+                if (toTileSet)
+                    map.CurrentTileSet.AddDataGrid(dataType, "Data Grid " + map.CurrentTileSet.DataGridCount);
+                else
+                    map.AddDataGrid(dataType, "Data Grid " + map.DataGridCount);
             };
         }
 
@@ -157,14 +138,18 @@ namespace Map_Creator.MainForm
 
         private void OnCopy(object sender, EventArgs e)
         {
-            if (Map.SelectedMap == null || Map.SelectedMap.CurrentLayer == null) return;
-            Copy();
+            Map map = Map.SelectedMap;
+            if (map == null || map.CurrentLayer == null) return;
+            CopiedTiles = CopyGrid.Copy(map.CurrentLayer.data, map.Selection.Rectangle);
         }
 
         private void OnPaste(object sender, EventArgs e)
         {
-            if (CopiedTiles == null || Map.SelectedMap == null || Map.SelectedMap.CurrentLayer == null) return;
-            Paste();
+            Map map = Map.SelectedMap;
+            if (CopiedTiles == null || map == null || map.CurrentLayer == null) return;
+            ActionHandler.MainActionHandler.AddActionAndExecute(
+                new TilePaintAction(CopiedTiles, map.CurrentLayer, map.Selection.Rectangle));
+            MapPanel.Invalidate();
         }
 
         private void OnAnimationTick(object sender, EventArgs e)
