@@ -8,6 +8,7 @@ using Map_Creator.MainForm;
 using Map_Creator.MainForm.Controls;
 using Map_Creator.MainForm.Controls.MenuStrips;
 using Map_Creator.MapInfo;
+using Map_Creator.RedoUndo;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -212,6 +213,7 @@ namespace MapCreator.Tests
         {
             var editor = Editor.WithMap();
             TileSet set = editor.Map.CurrentTileSet;
+            bool repainted = false;
             Editor.WhenShown<AnimatedTileEditorForm>(window =>
             {
                 var tileSetControl = (TileSetControl)Editor.Field(window, "TileSetControl");
@@ -220,11 +222,17 @@ namespace MapCreator.Tests
                     Editor.Mouse(tileSetControl, "OnMouseDown", MouseButtons.Left, tile % 4 * 16 + 2, tile / 4 * 16 + 2);
                     Editor.Mouse(tileSetControl, "OnMouseDoubleClick", MouseButtons.Left, tile % 4 * 16 + 2, tile / 4 * 16 + 2);
                 }
+                var strip = (Control)Editor.Field(window, "AnimationStrip");
+                var undoStrip = (RedoUndoStrip)Editor.Field(window, "redoUndoStrip1");
+                strip.Invalidated += (sender, e) => repainted = true;
+                ((ToolStripSplitButton)undoStrip.Items[0]).PerformButtonClick();
+                ((ToolStripSplitButton)undoStrip.Items[1]).PerformButtonClick();
                 ((Button)Editor.Field(window, "SaveButton")).PerformClick();
             });
             var animatedTilesPanel = editor.Panel<AnimatedTilesPanel>("AnimatedTilesPanel");
             editor.SelectTab("AnimatedTiles");
             Editor.Mouse(animatedTilesPanel, "OnMouseDoubleClick", MouseButtons.Left, 18, 2);
+            Assert.True(repainted);
             var defined = (AnimatedTile)set.DefinedAnimatedTiles[1, 0];
             Assert.Equal(new short[] { 5, 6, 7 }, defined.Frames.Select(f => f.Value));
 
@@ -314,6 +322,7 @@ namespace MapCreator.Tests
         {
             var editor = Editor.WithMap();
             editor.Command("Add Layer");
+            editor.Command("Add Layer");
             editor.Command("Add Object Layer");
             Layer layer = editor.Map[1];
             editor.Window.MapTreeView.SelectedNode = layer.Node;
@@ -326,8 +335,12 @@ namespace MapCreator.Tests
             Assert.Equal("Clouds", layer.Name);
             Assert.Equal("Clouds", layer.Node.Text);
 
+            // The layer is not the current one, so only the command repaints the map panel.
+            bool repainted = false;
+            editor.Window.MapPanel.Invalidated += (sender, e) => repainted = true;
             editor.Command("Remove");
-            Assert.Equal(1, editor.Map.Levels);
+            Assert.True(repainted);
+            Assert.Equal(2, editor.Map.Levels);
             Assert.Null(layer.Node.TreeView);
             var objectLayer = (ObjectLayer)editor.Map.ObjectLayers[0];
             editor.Window.MapTreeView.SelectedNode = objectLayer.Node;
@@ -379,6 +392,12 @@ namespace MapCreator.Tests
             Assert.Equal(before, after);
             Assert.Contains(loaded.Node, editor.Window.MapTreeView.Nodes.Cast<TreeNode>());
             Assert.IsType<LayerMenuStrip>(loaded[0].Node.ContextMenuStrip);
+
+            // A file that is not a map is refused with Load's message, and the maps stay.
+            Editor.WhenShown<Form>(box => box.Close());
+            editor.Window.OpenMap(Editor.TileSetImage("not a map"));
+            Assert.Equal(2, editor.Window.MapTreeView.Nodes.Count);
+            Assert.Same(loaded, Map.SelectedMap);
         }
     }
 }

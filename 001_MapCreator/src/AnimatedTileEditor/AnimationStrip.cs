@@ -61,6 +61,8 @@ namespace Map_Creator.AnimatedTileEditor
             tileSetControl = control;
             tileSetControl.MouseDoubleClick += tileSetControl_MouseDoubleClick;
             actionHandler = redoUndo;
+            // Undo and redo change frames without a click, so the strip repaints itself here.
+            actionHandler.OnRedoUndo += (sender, action) => Invalidate();
 
             // A null tile starts an empty strip; the double-click handler is already attached by
             // this point.

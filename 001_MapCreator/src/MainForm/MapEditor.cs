@@ -47,7 +47,13 @@ namespace Map_Creator.MainForm
 
         internal void OpenMap(string fileName)
         {
-            Map map = SaveLoad.Load(fileName);
+            Map map;
+            try { map = SaveLoad.Load(fileName); }
+            catch (System.IO.InvalidDataException ex)
+            {
+                MessageBox.Show(this, ex.Message, "Open");
+                return;
+            }
             MapTreeView.Nodes.Add(map.Node);
             Map.SelectedMap = map;
         }

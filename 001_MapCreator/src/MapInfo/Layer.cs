@@ -69,6 +69,9 @@ namespace Map_Creator.MapInfo
             foreach (var curLayer in AssociatedMap.Layers.Where(curLayer => curLayer.Level > Level))
                 curLayer.Level--;
             AssociatedMap.Levels--;
+            // Listeners redraw without the layer also when the current layer stays.
+            if (AssociatedMap.CurrentLayer != this)
+                AssociatedMap.CurrentLayer = AssociatedMap.CurrentLayer;
             if(AssociatedMap.CurrentLayer == this)
                 if (AssociatedMap.Levels > 0)
                     AssociatedMap.CurrentLayer = AssociatedMap[Math.Min(Level, AssociatedMap.Levels - 1)];
