@@ -48,7 +48,10 @@ namespace Map_Creator.MainForm
         internal void OpenMap(string fileName)
         {
             Map map;
-            try { map = SaveLoad.Load(fileName); }
+            try
+            {
+                map = SaveLoad.Load(fileName);
+            }
             catch (System.IO.InvalidDataException ex)
             {
                 MessageBox.Show(this, ex.Message, "Open");
