@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Map_Creator;
 using Map_Creator.MainForm;
@@ -22,6 +23,13 @@ namespace MapCreator.Tests
     {
         public readonly MapEditor Window = new MapEditor();
         public static readonly Color[] TileColors = { Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Cyan, Color.Magenta, Color.White, Color.Gray };
+
+        static Editor()
+        {
+            // Mono answers an exception inside a message loop with a modal error dialog, which
+            // no one closes here: the exception is thrown on, so the test fails instead of hanging.
+            Application.ThreadException += (sender, e) => ExceptionDispatchInfo.Capture(e.Exception).Throw();
+        }
 
         public Editor()
         {

@@ -394,7 +394,7 @@ namespace MapCreator.Tests
             Assert.IsType<LayerMenuStrip>(loaded[0].Node.ContextMenuStrip);
 
             // A file that is not a map is refused with Load's message, and the maps stay.
-            Editor.WhenShown<Form>(box => box.Close());
+            Editor.WhenShown<Form>(box => box.DialogResult = DialogResult.OK);
             editor.Window.OpenMap(Editor.TileSetImage("not a map"));
             Assert.Equal(2, editor.Window.MapTreeView.Nodes.Count);
             Assert.Same(loaded, Map.SelectedMap);
