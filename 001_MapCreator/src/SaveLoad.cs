@@ -23,85 +23,86 @@ namespace Map_Creator
 
             List<LayerStruct> lays = map.Layers;
             List<TileSetStruct> sets = map.TileSets;
-            FileStream stream = File.Create(FileName);
-            // The prefix is the UTF-16 byte count, not the character count, so "Map" is stored as
-            // 6.
-            byte[] read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(map.Name));
-            // BitConverter gives 4 bytes for an int, so the length field is always 4 bytes.
-            stream.Write(read, 0, 4);
-            read = Encoding.Unicode.GetBytes(map.Name);
-            stream.Write(read, 0, read.Length);
-            read = BitConverter.GetBytes(map.GridSize.X);
-            stream.Write(read, 0, read.Length);
-            read = BitConverter.GetBytes(map.GridSize.Y);
-            stream.Write(read, 0, read.Length);
-            read = BitConverter.GetBytes(map.TileSize);
-            stream.Write(read, 0, read.Length);
-            read = BitConverter.GetBytes(map.Levels);
-            stream.Write(read, 0, read.Length);
-            read = BitConverter.GetBytes(map.Sets);
-            stream.Write(read, 0, read.Length);
-
-            // Layers are written in ascending Level order, and Load adds them in file order.
-            foreach (LayerStruct lay in lays.OrderBy((l) => l.Level))
+            using (FileStream stream = File.Create(FileName))
             {
-                read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(lay.Name));
+                // The prefix is the UTF-16 byte count, not the character count, so "Map" is stored as
+                // 6.
+                byte[] read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(map.Name));
+                // BitConverter gives 4 bytes for an int, so the length field is always 4 bytes.
                 stream.Write(read, 0, 4);
-                read = Encoding.Unicode.GetBytes(lay.Name);
+                read = Encoding.Unicode.GetBytes(map.Name);
                 stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(lay.Level);
+                read = BitConverter.GetBytes(map.GridSize.X);
                 stream.Write(read, 0, read.Length);
-                // Cells are written column by column (x outer, y inner), with 4 bytes per cell. A
-                // 10x8 grid therefore takes 320 bytes per layer.
-                for (int x = 0; x < map.GridSize.X; x++)
+                read = BitConverter.GetBytes(map.GridSize.Y);
+                stream.Write(read, 0, read.Length);
+                read = BitConverter.GetBytes(map.TileSize);
+                stream.Write(read, 0, read.Length);
+                read = BitConverter.GetBytes(map.Levels);
+                stream.Write(read, 0, read.Length);
+                read = BitConverter.GetBytes(map.Sets);
+                stream.Write(read, 0, read.Length);
+
+                // Layers are written in ascending Level order, and Load adds them in file order.
+                foreach (LayerStruct lay in lays.OrderBy((l) => l.Level))
                 {
-                    for (int y = 0; y < map.GridSize.Y; y++)
+                    read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(lay.Name));
+                    stream.Write(read, 0, 4);
+                    read = Encoding.Unicode.GetBytes(lay.Name);
+                    stream.Write(read, 0, read.Length);
+                    read = BitConverter.GetBytes(lay.Level);
+                    stream.Write(read, 0, read.Length);
+                    // Cells are written column by column (x outer, y inner), with 4 bytes per cell. A
+                    // 10x8 grid therefore takes 320 bytes per layer.
+                    for (int x = 0; x < map.GridSize.X; x++)
                     {
-                        if (lay.data[x, y] == null)
+                        for (int y = 0; y < map.GridSize.Y; y++)
                         {
-                            // An empty cell is stored as the pair (-1, -1). Load treats only that
-                            // exact pair as empty.
-                            read = BitConverter.GetBytes((short)-1);
-                            stream.Write(read, 0, read.Length);
-                            read = BitConverter.GetBytes((short)-1);
-                            stream.Write(read, 0, read.Length);
-                        }
-                        else
-                        {
-                            read = BitConverter.GetBytes(lay.data[x, y].Value);
-                            stream.Write(read, 0, read.Length);
-                            read = BitConverter.GetBytes(lay.data[x, y].TileSetIndex);
-                            stream.Write(read, 0, read.Length);
+                            if (lay.data[x, y] == null)
+                            {
+                                // An empty cell is stored as the pair (-1, -1). Load treats only that
+                                // exact pair as empty.
+                                read = BitConverter.GetBytes((short)-1);
+                                stream.Write(read, 0, read.Length);
+                                read = BitConverter.GetBytes((short)-1);
+                                stream.Write(read, 0, read.Length);
+                            }
+                            else
+                            {
+                                read = BitConverter.GetBytes(lay.data[x, y].Value);
+                                stream.Write(read, 0, read.Length);
+                                read = BitConverter.GetBytes(lay.data[x, y].TileSetIndex);
+                                stream.Write(read, 0, read.Length);
+                            }
                         }
                     }
                 }
-            }
-            // Tile sets are written in ascending Index order, so after loading, TileSets[0] is the
-            // lowest-indexed set.
-            foreach (TileSetStruct set in sets.OrderBy((s) => s.Index))
-            {
-                read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(set.Name));
-                stream.Write(read, 0, 4);
-                read = Encoding.Unicode.GetBytes(set.Name);
-                stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(set.Index);
-                stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(set.TilesImage.Width);
-                stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(set.TilesImage.Height);
-                stream.Write(read, 0, read.Length);
-
-                Color[] read2 = new Color[set.TilesImage.Width * set.TilesImage.Height];
-                set.TilesImage.GetData(read2);
-                foreach (Color col in read2)
+                // Tile sets are written in ascending Index order, so after loading, TileSets[0] is the
+                // lowest-indexed set.
+                foreach (TileSetStruct set in sets.OrderBy((s) => s.Index))
                 {
-                    // Each pixel is its 4-byte packed value. Load unpacks the low byte as red and
-                    // the high byte as alpha to match.
-                    read = BitConverter.GetBytes(col.PackedValue);
+                    read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(set.Name));
+                    stream.Write(read, 0, 4);
+                    read = Encoding.Unicode.GetBytes(set.Name);
                     stream.Write(read, 0, read.Length);
+                    read = BitConverter.GetBytes(set.Index);
+                    stream.Write(read, 0, read.Length);
+                    read = BitConverter.GetBytes(set.TilesImage.Width);
+                    stream.Write(read, 0, read.Length);
+                    read = BitConverter.GetBytes(set.TilesImage.Height);
+                    stream.Write(read, 0, read.Length);
+
+                    Color[] read2 = new Color[set.TilesImage.Width * set.TilesImage.Height];
+                    set.TilesImage.GetData(read2);
+                    foreach (Color col in read2)
+                    {
+                        // Each pixel is its 4-byte packed value. Load unpacks the low byte as red and
+                        // the high byte as alpha to match.
+                        read = BitConverter.GetBytes(col.PackedValue);
+                        stream.Write(read, 0, read.Length);
+                    }
                 }
             }
-            stream.Close();
         }
 
         public static Map_Creator.MapInfo.Map Load(string FileName)

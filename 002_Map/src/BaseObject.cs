@@ -12,9 +12,11 @@ namespace Map
         public int ID = 1;
         protected BaseObject(int id = 0)
         {
-            // An explicit nonzero id is kept as given and never advances CurID, so a later auto id
-            // can collide with it.
+            // An explicit nonzero id is kept as given, and CurID moves past it so that a later auto
+            // id cannot collide with it.
             ID = id != 0 ? id : CurID++;
+            if (ID >= CurID)
+                CurID = ID + 1;
             // Dictionary.Add throws on a duplicate ID, so the constructor fails when an id is
             // already registered.
             Objects.Add(ID, this);

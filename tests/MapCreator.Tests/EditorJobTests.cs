@@ -85,6 +85,13 @@ namespace MapCreator.Tests
             Assert.Equal(System.Drawing.Color.Blue.ToArgb(), System.Drawing.Color.FromArgb(pixels[40].A, pixels[40].R, pixels[40].G, pixels[40].B).ToArgb());
             Assert.Equal(new System.Drawing.Size(64, 32), editor.Panel<TilesPanel>("TilesPanel").Size);
 
+            // A file that is not an image is refused with a message, and nothing is added.
+            string notAnImage = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".png");
+            File.WriteAllText(notAnImage, "not an image");
+            Editor.WhenShown<Form>(box => box.DialogResult = DialogResult.OK);
+            editor.Window.AddTileSet(notAnImage);
+            Assert.Equal(1, editor.Map.Sets);
+
             // The tile set is used by the first layer: the question is answered yes.
             Editor.WhenShown<Form>(question => question.DialogResult = DialogResult.Yes);
             editor.Undo();
@@ -289,8 +296,12 @@ namespace MapCreator.Tests
                 grid.Rows.Add("door", "north");
                 window.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
             });
+            var repainted = new System.Collections.Generic.List<System.Drawing.Rectangle>();
+            editor.Window.MapPanel.Invalidated += (sender, e) => repainted.Add(e.InvalidRect);
             editor.DragOnMap(2, 3, 2, 3);
             Assert.Null(objectLayer[2, 3]);
+            // The first selection repaints its cell, so its highlight shows.
+            Assert.Contains(repainted, area => area.Contains(new System.Drawing.Rectangle(32, 48, 16, 16)));
             editor.DragOnMap(2, 3, 2, 3);
             Assert.Equal("north", objectLayer[2, 3]["door"]);
         }

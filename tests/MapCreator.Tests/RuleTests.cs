@@ -65,6 +65,13 @@ namespace MapCreator.Tests
         }
 
         [Fact]
+        public void AnObjectMadeAfterOneWithAGivenIdGetsAnotherId()
+        {
+            var given = new ObjectLayer(new ObjectLayer().ID + 1);
+            Assert.NotEqual(given.ID, new ObjectLayer().ID);
+        }
+
+        [Fact]
         public void DataValuesCycle()
         {
             var ints = new CustomDataGrid(typeof(int), new Microsoft.Xna.Framework.Point(1, 1));

@@ -180,6 +180,8 @@ namespace Map_Creator.AutoTileEditor
             {
                 components.Dispose();
             }
+            if (disposing && MappingTexture != null)
+                MappingTexture.Dispose();
 
             base.Dispose(disposing);
         } 

@@ -47,14 +47,19 @@ namespace Map_Creator.MainForm
 
         internal void OpenMap(string fileName)
         {
-            Map map;
+            Map map, selected = Map.SelectedMap;
             try
             {
                 map = SaveLoad.Load(fileName);
             }
             catch (System.IO.InvalidDataException ex)
             {
+                // Load selects its map when none is selected, before it has read the whole file.
+                Map.SelectedMap = selected;
                 MessageBox.Show(this, ex.Message, "Open");
+                // Mono gives the map panel back the size of that map once the message box runs.
+                if (selected == null)
+                    MapPanel.Size = System.Drawing.Size.Empty;
                 return;
             }
             MapTreeView.Nodes.Add(map.Node);
@@ -63,7 +68,15 @@ namespace Map_Creator.MainForm
 
         internal void AddTileSet(string fileName)
         {
-            ActionHandler.MainActionHandler.AddActionAndExecute(new AddTileSetAction(Map.SelectedMap, fileName));
+            try
+            {
+                ActionHandler.MainActionHandler.AddActionAndExecute(new AddTileSetAction(Map.SelectedMap, fileName));
+            }
+            catch (ArgumentException ex)
+            {
+                // The file is not an image that the texture loader can read.
+                MessageBox.Show(this, ex.Message, "Add Tile Set");
+            }
         }
 
         private void OnNewMap(object sender, EventArgs e)

@@ -257,9 +257,16 @@ namespace Map_Creator.MapInfo
             // the texture is kept by the tile set.
             XNA.GraphicsDeviceService deviceService = XNA.GraphicsDeviceService.AddRef(System.IntPtr.Zero, 0, 0);
 
-            Texture2D tileImage = Texture2D.FromStream(deviceService.GraphicsDevice, fileStream);
-            fileStream.Dispose();
-            deviceService.Release(false);
+            Texture2D tileImage;
+            try
+            {
+                tileImage = Texture2D.FromStream(deviceService.GraphicsDevice, fileStream);
+            }
+            finally
+            {
+                fileStream.Dispose();
+                deviceService.Release(false);
+            }
 
             // Integer division drops any partial tile at the right or bottom edge. With 32 px
             // tiles, a 100x70 image gives a 3x2 grid.
@@ -405,13 +412,13 @@ namespace Map_Creator.MapInfo
                         newTile.UpdateValue(currentLayer.data, new Point(destination.Location.X + width, destination.Location.Y + height), true);
                 }
 
-            // The returned rectangle is one tile larger on the top and left, with each value
-            // clamped to the grid, and marks the area around the fill.
+            // The returned rectangle is the filled area one tile larger on the top and left, clamped
+            // to the grid, and marks the area around the fill.
             return new Rectangle(
                 MathEx.Clamp(destination.Location.X - 1, 0, GridSize.X),
                 MathEx.Clamp(destination.Location.Y - 1, 0, GridSize.Y),
-                MathEx.Clamp(source.Width + 1, 0, GridSize.X - source.Width - 1),
-                MathEx.Clamp(source.Height + 1, 0, GridSize.Y - source.Height - 1));
+                MathEx.Clamp(destination.Width + 1, 0, GridSize.X - destination.Location.X + 1),
+                MathEx.Clamp(destination.Height + 1, 0, GridSize.Y - destination.Location.Y + 1));
         }
 
         public void ChangeZoom(int zoomDelta)

@@ -30,7 +30,7 @@ namespace Map_creator
             
             int i, max_v = city.Length; bool f = false;
             
-            for (i = 0; i != max_v; i+= 2)
+            for (i = 0; i + 1 < max_v; i+= 2)
                 if (compares(city[i], c))
                 {
                     f = true;
@@ -178,7 +178,7 @@ namespace Map_creator
             string tmp = "";
 
             // формируем полноценную карту
-            for (int c = 0; c != city.Length; c += 2)
+            for (int c = 0; c + 1 < city.Length; c += 2)
             {
                 string cc = city[c];
 
@@ -216,7 +216,7 @@ namespace Map_creator
                 // are checked.
                 if (posts_count[i] > 0 && user_inform[i, 12].Length > 2)
                 {
-                    for (int n = 0; n != city.Length; n += 2)
+                    for (int n = 0; n + 1 < city.Length; n += 2)
                     {
                         if (compares(user_inform[i, 12], city[n]))
                             break;
@@ -227,9 +227,8 @@ namespace Map_creator
                     }
                 }
 
-                // Contains is a substring test, so a town already contained in a longer one in the
-                // list is not added again.
-                if (result == (city.Length / 2) && !need.Contains(user_inform[i,12]))
+                // A town is added once: need is searched for it as a whole line.
+                if (result == (city.Length / 2) && !("\r\n" + need).Contains("\r\n" + user_inform[i,12] + "\r\n"))
                     need += user_inform[i, 12] + "\r\n";
 
              

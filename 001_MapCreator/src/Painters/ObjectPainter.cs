@@ -32,6 +32,7 @@ namespace Map_Creator.Painters
                 {
                     Layer.Data[position.X, position.Y] = objectEditor.Data;
                 }
+                objectEditor.Dispose();
 
                 return Rectangle.Empty;
             }
@@ -41,15 +42,14 @@ namespace Map_Creator.Painters
 
                 selectedObject = position;
 
-                // The redraw area covers both the old and the new selection. Its third and fourth
-                // values are end coordinates, not sizes. For example, old (2,3) and new (5,1) give
-                // (2,1,6,4).
+                // The redraw area covers both the old and the new selection. For example, old (2,3)
+                // and new (5,1) give (2,1,4,3).
                 int smallX = Math.Min(oldSelectedObject.X, position.X);
                 int smallY = Math.Min(oldSelectedObject.Y, position.Y);
                 int maxX = Math.Max(oldSelectedObject.X, position.X) + 1;
                 int maxY = Math.Max(oldSelectedObject.Y, position.Y) + 1;
 
-                return new Rectangle(smallX, smallY, maxX, maxY);
+                return new Rectangle(smallX, smallY, maxX - smallX, maxY - smallY);
             }
         }
 

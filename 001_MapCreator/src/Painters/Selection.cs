@@ -63,8 +63,7 @@ namespace Map_Creator.Painters
             _buttomRight.X = Math.Max(_origin.X, Position.X) + 1;
             _buttomRight.Y = Math.Max(_origin.Y, Position.Y) + 1;
             CalculateSize();
-            return new Rectangle(Math.Min(_topLeft.X, previousTopLeft.X), Math.Min(_topLeft.Y, previousTopLeft.Y),
-                Math.Max(_size.X, previousSize.X), Math.Max(_size.Y, previousSize.Y));
+            return MathEx.JoinRectangles(new Rectangle(previousTopLeft.X, previousTopLeft.Y, previousSize.X, previousSize.Y), Rectangle);
         }
 
         public Rectangle OnMouseLeave()

@@ -122,7 +122,7 @@ namespace Map_Creator.Painters
 
                     // The redraw area is padded by one cell to the left and top and clamped to the
                     // grid bounds.
-                    rectToDraw = MathEx.JoinRectangles(rectToDraw, new Rectangle(MathEx.Clamp(point.X - 1, 0, associatedMap.GridSize.X), MathEx.Clamp(point.Y - 1, 0, associatedMap.GridSize.Y), MathEx.Clamp(tileSetSelection.Width + 1, 0, associatedMap.GridSize.X - tileSetSelection.Width - 1), MathEx.Clamp(tileSetSelection.Height + 1, 0, associatedMap.GridSize.Y - tileSetSelection.Height - 1)));
+                    rectToDraw = MathEx.JoinRectangles(rectToDraw, new Rectangle(MathEx.Clamp(point.X - 1, 0, associatedMap.GridSize.X), MathEx.Clamp(point.Y - 1, 0, associatedMap.GridSize.Y), MathEx.Clamp(tileSetSelection.Width + 1, 0, associatedMap.GridSize.X - point.X + 1), MathEx.Clamp(tileSetSelection.Height + 1, 0, associatedMap.GridSize.Y - point.Y + 1)));
                 }
             }
 

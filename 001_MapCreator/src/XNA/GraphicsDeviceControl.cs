@@ -150,8 +150,8 @@ namespace Map_Creator.XNA
         {
             try
             {
-                // Uses the full control size, not just the client area, as the region presented.
-                Rectangle sourceRectangle = new Rectangle(0, 0, Size.Width, Size.Height);
+                // Only the client area, where the control draws, is presented.
+                Rectangle sourceRectangle = new Rectangle(0, 0, ClientSize.Width, ClientSize.Height);
                 
                 if (backBuffer != null)
                 {

@@ -26,6 +26,7 @@ namespace Map_Creator.MainForm.Controls
                 ActionHandler.MainActionHandler.AddActionAndExecute(new AnimatedTileChange(editor.TileResult, set, tileLocation));
                 Invalidate();
             }
+            editor.Dispose();
         }
     }
 }

@@ -65,8 +65,8 @@ namespace Map_Creator.MainForm.Controls
             TileSet set = map.CurrentTileSet;
 
             // display the whole tileset
-            this.Size = new System.Drawing.Size(set.DefinedAnimatedTiles.Size.X * map.TileSize,
-                                    set.DefinedAnimatedTiles.Size.Y * map.TileSize);
+            this.Size = new System.Drawing.Size(DefinedTiles(set).Size.X * map.TileSize,
+                                    DefinedTiles(set).Size.Y * map.TileSize);
 
             // dispose
             if (backBuffer != null)
@@ -288,6 +288,7 @@ namespace Map_Creator.MainForm.Controls
                 // redraw
                 Invalidate();
             }
+            editor.Dispose();
         }
 
         #region Designer

@@ -226,7 +226,8 @@ namespace Map_Creator.MainForm.Controls
 			// on top.
 			xnaGraphics.FillRectangle(clipRectangle, Microsoft.Xna.Framework.Color.FromNonPremultiplied(BackColor.R, BackColor.G, BackColor.B, BackColor.A));
 			DrawTiles(new Point(topLeftX, topLeftY), new Point(buttomRightX, buttomRightY));
-			if (DrawMode == DrawMode.Select)
+			// In Select mode the selection is the painter and is drawn below.
+			if (DrawMode != DrawMode.Select)
 			{
 				Map.SelectedMap.Selection.OnDraw(xnaGraphics, selectionRect);
 			}

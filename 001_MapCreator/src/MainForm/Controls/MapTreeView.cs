@@ -194,7 +194,7 @@ namespace Map_Creator.MainForm.Controls
 
         /// <summary>
         /// Lets the shortcut keys of a node's context menu work while the tree has focus; every
-        /// item whose shortcut equals the pressed key is clicked.
+        /// item whose shortcut equals the pressed key and modifiers is clicked.
         /// </summary>
         void OnKeyDown(object sender, KeyEventArgs e)
         {
@@ -202,7 +202,7 @@ namespace Map_Creator.MainForm.Controls
             if (node == null) return;
             if (node.ContextMenuStrip == null) return;
 
-            Keys key = e.KeyCode;
+            Keys key = e.KeyData;
             // This loop expects every item in the menu to be a ToolStripMenuItem.
             foreach (ToolStripMenuItem menuitem in node.ContextMenuStrip.Items)
             {
@@ -230,6 +230,8 @@ namespace Map_Creator.MainForm.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+                BoldFont.Dispose();
             base.Dispose(disposing);
         }
 

@@ -2,6 +2,7 @@ using Map;
 using Map_Creator.MapInfo;
 using Microsoft.Xna.Framework;
 using System.Collections.Generic;
+using System.Linq;
 
 
 namespace Map_Creator.RedoUndo.Actions
@@ -93,9 +94,9 @@ namespace Map_Creator.RedoUndo.Actions
         {
             TileStructGrid destGrid = ((Layer)BaseObject.Objects[destLayerID]).data;
 
-            // The dictionary's order does not define the paste order, so overlapping rectangles
-            // may not restore in reverse paint order.
-            foreach (KeyValuePair<Rectangle, CopyGrid> pair in destRectOldGrid)
+            // Snapshots are pasted back in reverse paint order, so where rectangles overlap the
+            // first snapshot, taken before any paint, is the one left.
+            foreach (KeyValuePair<Rectangle, CopyGrid> pair in destRectOldGrid.Reverse())
                 pair.Value.Paste(destGrid, pair.Key);
         }
 
