@@ -33,7 +33,7 @@ namespace MapCreator.Tests
             string configuration = testFolder.Parent.Name;
             DirectoryInfo root = testFolder;
             while (!File.Exists(Path.Combine(root.FullName, "MapCreator.slnx"))) root = root.Parent;
-            string build = Path.Combine(root.FullName, "001_MapCreator", "src", "Map_creator", "bin", configuration, "net48");
+            string build = Path.Combine(root.FullName, "Map_creator", "bin", configuration, "net48");
 
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "map"));
