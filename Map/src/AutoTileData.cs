@@ -2,7 +2,7 @@ using System;
 
 namespace Map
 {
-    public enum AutoTileType { AutoTile4, Type5 }
+    public enum AutoTileType { AutoTile4, AutoTile5 }
     public class AutoTileData
     {
         public AutoTileType Type;

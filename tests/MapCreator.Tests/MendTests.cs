@@ -19,7 +19,7 @@ namespace MapCreator.Tests
         static AutoTileData DefineAutoTile(Editor editor)
         {
             TileSet set = editor.Map.CurrentTileSet;
-            var data = new AutoTileData(AutoTileType.Type5, Enumerable.Range(0, 6).Select(i => set.Tiles[i % 4, i / 4]).ToArray());
+            var data = new AutoTileData(AutoTileType.AutoTile5, Enumerable.Range(0, 6).Select(i => set.Tiles[i % 4, i / 4]).ToArray());
             ActionHandler.MainActionHandler.AddActionAndExecute(new AutoTileChange(data, set, new Point(0, 0)));
             return data;
         }

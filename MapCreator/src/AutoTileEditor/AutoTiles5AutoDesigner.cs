@@ -62,7 +62,7 @@ namespace Map_Creator.AutoTileEditor
                 return;
 
             // Data of another auto-tile type is ignored and the six slots start empty.
-            if (tileData.Type != AutoTileType.Type5)
+            if (tileData.Type != AutoTileType.AutoTile5)
                 return;
 
             tiles = tileData.Tiles;
@@ -167,7 +167,7 @@ namespace Map_Creator.AutoTileEditor
             if (tiles.Where((t, i) => i != 2).Any(t => t == null))
                 return null;
 
-            return new AutoTileData(AutoTileType.Type5, tiles);
+            return new AutoTileData(AutoTileType.AutoTile5, tiles);
         }
 
         #endregion

@@ -33,7 +33,7 @@ namespace Map_Creator.MapInfo
         public AutoTile5(AutoTileData aData)
 		{
 			// Only a four-by-four set can supply every entry Quarters points at.
-			if(aData.Type != AutoTileType.Type5)
+			if(aData.Type != AutoTileType.AutoTile5)
 				throw new Exception("Bad AutoTileData Type");
 			AutoData = aData;
 			// The tile set comes from the first entry of the auto data, so that entry must exist.
@@ -111,25 +111,25 @@ namespace Map_Creator.MapInfo
             {
                 TileStruct tile = grid[pos.X + 1, pos.Y - 1];
                 if (tile != null && tile.Type == TileType.AutoTile5 && ((AutoTile5)tile).AutoData == AutoData)
-                    corners |= AutoTile5Corners.TopUpRight;
+                    corners |= AutoTile5Corners.UpRight;
             }
             if (corners.HasFlag(AutoTile5Corners.Left) && corners.HasFlag(AutoTile5Corners.Up))
             {
                 TileStruct tile = grid[pos.X - 1, pos.Y - 1];
                 if (tile != null && tile.Type == TileType.AutoTile5 && ((AutoTile5)tile).AutoData == AutoData)
-                    corners |= AutoTile5Corners.TopLeftDown;
+                    corners |= AutoTile5Corners.UpLeft;
             }
             if (corners.HasFlag(AutoTile5Corners.Right) && corners.HasFlag(AutoTile5Corners.Down))
             {
                 TileStruct tile = grid[pos.X + 1, pos.Y + 1];
                 if (tile != null && tile.Type == TileType.AutoTile5 && ((AutoTile5)tile).AutoData == AutoData)
-                    corners |= AutoTile5Corners.BottomUpRight;
+                    corners |= AutoTile5Corners.DownRight;
             }
             if (corners.HasFlag(AutoTile5Corners.Left) && corners.HasFlag(AutoTile5Corners.Down))
             {
                 TileStruct tile = grid[pos.X - 1, pos.Y + 1];
                 if (tile != null && tile.Type == TileType.AutoTile5 && ((AutoTile5)tile).AutoData == AutoData)
-                    corners |= AutoTile5Corners.BottomLeftDown;
+                    corners |= AutoTile5Corners.DownLeft;
             }
 
             // Skipping the lookup when nothing changed keeps CornerValues as they are.

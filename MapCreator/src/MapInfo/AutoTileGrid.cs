@@ -17,15 +17,15 @@ namespace Map_Creator.MapInfo
             {
                 AutoTileData autoData = tiles[x, y];
 
-                // An empty cell and a data type that is neither AutoTile4 nor Type5 both read back as
-                // null.
+                // An empty cell and a data type that is neither AutoTile4 nor AutoTile5 both read back
+                // as null.
                 if (autoData == null)
                     return null;
 
                 else if (autoData.Type == AutoTileType.AutoTile4)
                     return new AutoTile4(autoData);
 
-                else if (autoData.Type == AutoTileType.Type5)
+                else if (autoData.Type == AutoTileType.AutoTile5)
                     return new AutoTile5(autoData);
 
                 return null;

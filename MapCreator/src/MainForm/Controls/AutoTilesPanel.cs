@@ -270,7 +270,7 @@ namespace Map_Creator.MainForm.Controls
 
                 // autotile 5
                 else if (tile.Type == TileType.AutoTile5)
-                    data = new AutoTileData(AutoTileType.Type5, ((AutoTile5)tile).AutoData.Tiles);
+                    data = new AutoTileData(AutoTileType.AutoTile5, ((AutoTile5)tile).AutoData.Tiles);
             }
 
             // show the editor

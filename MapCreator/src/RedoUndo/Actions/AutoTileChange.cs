@@ -59,7 +59,7 @@ namespace Map_Creator.RedoUndo.Actions
                 // A fresh tile object is built from the stored data each time, so repeated Do and
                 // Undo never share one instance.
                 case AutoTileType.AutoTile4: tileSet.DefinedAutoTiles[destPosition] = new AutoTile4(newAutoTile); break;
-                case AutoTileType.Type5: tileSet.DefinedAutoTiles[destPosition] = new AutoTile5(newAutoTile); break;
+                case AutoTileType.AutoTile5: tileSet.DefinedAutoTiles[destPosition] = new AutoTile5(newAutoTile); break;
             }
 
             // Assumes the switch above matched; an unmatched type would leave whatever was in the
@@ -78,7 +78,7 @@ namespace Map_Creator.RedoUndo.Actions
             switch (oldAutoTile.Type)
             {
                 case AutoTileType.AutoTile4: tileSet.DefinedAutoTiles[destPosition] = new AutoTile4(oldAutoTile); break;
-                case AutoTileType.Type5: tileSet.DefinedAutoTiles[destPosition] = new AutoTile5(oldAutoTile); break;
+                case AutoTileType.AutoTile5: tileSet.DefinedAutoTiles[destPosition] = new AutoTile5(oldAutoTile); break;
             }
 
             tileSet.DefinedAutoTiles[destPosition].TileSetIndex = (short)tileSet.Index;
