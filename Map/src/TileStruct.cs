@@ -9,17 +9,17 @@ namespace Map
     {
         public static TileStruct[,] Array(int x, int y)
         {
-            var gwid = new TileStruct[x, y];
+            var grid = new TileStruct[x, y];
 
             for (int i = 0; i < x; i++)
             {
                 for (int j = 0; j < y; j++)
                 {
-                    gwid[i, j] = new TileStruct();
+                    grid[i, j] = new TileStruct();
                 }
             }
 
-            return gwid;
+            return grid;
         }
 
         public virtual short Value {get;set;}

@@ -9,8 +9,8 @@ namespace Map_Creator.Painters
     {
         private Point _origin;
         private Point _topLeft;
-        private Point _buttomRight;
-        private Point _previosPosition;
+        private Point _bottomRight;
+        private Point _previousPosition;
         private Point _size;
         private readonly int _tileSize;
 
@@ -24,7 +24,7 @@ namespace Map_Creator.Painters
 
         private void CalculateSize()
         {
-            _size = new Point(_buttomRight.X - _topLeft.X, _buttomRight.Y - _topLeft.Y);
+            _size = new Point(_bottomRight.X - _topLeft.X, _bottomRight.Y - _topLeft.Y);
         }
 
         public Rectangle OnMouseDown(Point position, MouseButtons buttons)
@@ -32,36 +32,36 @@ namespace Map_Creator.Painters
             // Other mouse buttons leave the selection unchanged and request no redraw.
             if (buttons != MouseButtons.Left) return new Rectangle();
             var previousTopLeft = _topLeft;
-            var previousButtomRight = _buttomRight;
+            var previousBottomRight = _bottomRight;
             _origin = new Point(position.X, position.Y);
             _topLeft = _origin;
             // Bottom-right is exclusive, one past the clicked tile, so a single click selects a
             // 1x1 tile area.
-            _buttomRight = new Point(_topLeft.X + 1, _topLeft.Y + 1);
-            _previosPosition = _origin;
+            _bottomRight = new Point(_topLeft.X + 1, _topLeft.Y + 1);
+            _previousPosition = _origin;
             _size = new Point(1, 1);
             // The returned redraw area covers both the previous and the new selection, so the old
             // outline is erased. Example: old (2,2)-(5,5), click at (7,1) gives (2,1) to (8,5),
             // size 6x4.
             var newTopLeft = new Point(Math.Min(_topLeft.X, previousTopLeft.X), Math.Min(_topLeft.Y, previousTopLeft.Y));
-            var newButtomRight = new Point(Math.Max(_buttomRight.X, previousButtomRight.X), Math.Max(_buttomRight.Y, previousButtomRight.Y));
-            return new Rectangle(newTopLeft.X, newTopLeft.Y, newButtomRight.X - newTopLeft.X, newButtomRight.Y - newTopLeft.Y);
+            var newBottomRight = new Point(Math.Max(_bottomRight.X, previousBottomRight.X), Math.Max(_bottomRight.Y, previousBottomRight.Y));
+            return new Rectangle(newTopLeft.X, newTopLeft.Y, newBottomRight.X - newTopLeft.X, newBottomRight.Y - newTopLeft.Y);
         }
 
-        public Rectangle OnMouseMove(Point Position, MouseButtons buttons)
+        public Rectangle OnMouseMove(Point position, MouseButtons buttons)
         {
             if (buttons != MouseButtons.Left) return new Rectangle();
             // A move within the same tile changes nothing, so no redraw is requested.
-            if (Position == _previosPosition) return new Rectangle();
+            if (position == _previousPosition) return new Rectangle();
             Point previousTopLeft = _topLeft;
             Point previousSize = _size;
-            _previosPosition = Position;
-            _topLeft.X = Math.Min(_origin.X, Position.X);
-            _topLeft.Y = Math.Min(_origin.Y, Position.Y);
+            _previousPosition = position;
+            _topLeft.X = Math.Min(_origin.X, position.X);
+            _topLeft.Y = Math.Min(_origin.Y, position.Y);
             // The plus one keeps the tile under the cursor inside the selection whichever way the
             // drag goes.
-            _buttomRight.X = Math.Max(_origin.X, Position.X) + 1;
-            _buttomRight.Y = Math.Max(_origin.Y, Position.Y) + 1;
+            _bottomRight.X = Math.Max(_origin.X, position.X) + 1;
+            _bottomRight.Y = Math.Max(_origin.Y, position.Y) + 1;
             CalculateSize();
             return MathEx.JoinRectangles(new Rectangle(previousTopLeft.X, previousTopLeft.Y, previousSize.X, previousSize.Y), Rectangle);
         }

@@ -129,10 +129,10 @@ namespace Map_Creator.MainForm.Controls
         }
 
         // optimize by drawing only what we need
-        private void DrawTiles(Point topLeft, Point buttomRight)
+        private void DrawTiles(Point topLeft, Point bottomRight)
         {
             // The clip is in tile units, so Contains below compares tile indices, not pixels.
-            Rectangle clip = new Rectangle(topLeft.X, topLeft.Y, buttomRight.X - topLeft.X, buttomRight.Y - topLeft.Y);
+            Rectangle clip = new Rectangle(topLeft.X, topLeft.Y, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);
             int tileSize = MapInfo.Map.SelectedMap.TileSize;
             TileSet set = MapInfo.Map.SelectedMap.CurrentTileSet;
 
@@ -157,14 +157,14 @@ namespace Map_Creator.MainForm.Controls
         }
 
         // optimize by drawing only what we need
-        private void DrawGrid(Point topLeft, Point buttomRight)
+        private void DrawGrid(Point topLeft, Point bottomRight)
         {
             // should we draw?
             if (IsDrawGrid)
             {
                 // Both bounds are needed so no grid lines are drawn past the tileset's edge.
-                for (int x = topLeft.X; (x < buttomRight.X) && (x < MapInfo.Map.SelectedMap.CurrentTileSet.TilesSize.X); x++)
-                    for (int y = topLeft.Y; (y < buttomRight.Y) && (y < MapInfo.Map.SelectedMap.CurrentTileSet.TilesSize.Y); y++)
+                for (int x = topLeft.X; (x < bottomRight.X) && (x < MapInfo.Map.SelectedMap.CurrentTileSet.TilesSize.X); x++)
+                    for (int y = topLeft.Y; (y < bottomRight.Y) && (y < MapInfo.Map.SelectedMap.CurrentTileSet.TilesSize.Y); y++)
                         xnaGraphics.DrawRectangle(new Rectangle(x * MapInfo.Map.SelectedMap.TileSize,
                                                                 y * MapInfo.Map.SelectedMap.TileSize,
                                                                 MapInfo.Map.SelectedMap.TileSize,

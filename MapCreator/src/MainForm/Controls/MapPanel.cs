@@ -215,23 +215,23 @@ namespace Map_Creator.MainForm.Controls
 			// 4.
 			int topLeftX = clipRect.Left / Map.SelectedMap.ZoomedTileSize;
 			int topLeftY = clipRect.Top / Map.SelectedMap.ZoomedTileSize;
-			int buttomRightX = (int)Math.Ceiling((float)clipRect.Right / Map.SelectedMap.ZoomedTileSize);
-			int buttomRightY = (int)Math.Ceiling((float)clipRect.Bottom / Map.SelectedMap.ZoomedTileSize);
-			var selectionRect = new Rectangle(topLeftX, topLeftY, buttomRightX - topLeftX, buttomRightY - topLeftY);
+			int bottomRightX = (int)Math.Ceiling((float)clipRect.Right / Map.SelectedMap.ZoomedTileSize);
+			int bottomRightY = (int)Math.Ceiling((float)clipRect.Bottom / Map.SelectedMap.ZoomedTileSize);
+			var selectionRect = new Rectangle(topLeftX, topLeftY, bottomRightX - topLeftX, bottomRightY - topLeftY);
 			int tileSize = Map.SelectedMap.TileSize;
 			// Drawing uses base tile size, so the fill area is recomputed from the tile range.
-			var clipRectangle = new Rectangle(topLeftX*tileSize, topLeftY*tileSize, (buttomRightX - topLeftX)*tileSize, (buttomRightY - topLeftY)*tileSize);
+			var clipRectangle = new Rectangle(topLeftX*tileSize, topLeftY*tileSize, (bottomRightX - topLeftX)*tileSize, (bottomRightY - topLeftY)*tileSize);
 
 			// Draw order matters: background, tiles, selection, grid, then the painter's overlay
 			// on top.
 			xnaGraphics.FillRectangle(clipRectangle, Microsoft.Xna.Framework.Color.FromNonPremultiplied(BackColor.R, BackColor.G, BackColor.B, BackColor.A));
-			DrawTiles(new Point(topLeftX, topLeftY), new Point(buttomRightX, buttomRightY));
+			DrawTiles(new Point(topLeftX, topLeftY), new Point(bottomRightX, bottomRightY));
 			// In Select mode the selection is the painter and is drawn below.
 			if (DrawMode != DrawMode.Select)
 			{
 				Map.SelectedMap.Selection.OnDraw(xnaGraphics, selectionRect);
 			}
-			DrawGrid(new Point(topLeftX, topLeftY), new Point(buttomRightX, buttomRightY));
+			DrawGrid(new Point(topLeftX, topLeftY), new Point(bottomRightX, bottomRightY));
 			IPainter painter = painters[DrawMode];
 			if (painter != null)
 			{
@@ -240,15 +240,15 @@ namespace Map_Creator.MainForm.Controls
 			xnaGraphics.End();
 		}
 
-		private void DrawGrid(Point topLeft, Point buttomRight)
+		private void DrawGrid(Point topLeft, Point bottomRight)
 		{
 			if (IsDrawGrid)
-				for (int x = topLeft.X; x < buttomRight.X && x < Map.SelectedMap.GridSize.X; x++)
-					for (int y = topLeft.Y; y < buttomRight.Y && y < Map.SelectedMap.GridSize.Y; y++)
+				for (int x = topLeft.X; x < bottomRight.X && x < Map.SelectedMap.GridSize.X; x++)
+					for (int y = topLeft.Y; y < bottomRight.Y && y < Map.SelectedMap.GridSize.Y; y++)
 						xnaGraphics.DrawRectangle( new Rectangle(x*Map.SelectedMap.TileSize, y*Map.SelectedMap.TileSize, Map.SelectedMap.TileSize - 1, Map.SelectedMap.TileSize - 1), Microsoft.Xna.Framework.Color.White*0.4f);
 		}
 
-		private void DrawTiles(Point topLeft, Point buttomRight)
+		private void DrawTiles(Point topLeft, Point bottomRight)
 		{
 			int tileSize = Map.SelectedMap.TileSize;
 			for (int level = 0; level < Map.SelectedMap.Levels; level++)
@@ -263,8 +263,8 @@ namespace Map_Creator.MainForm.Controls
 				// Layer opacity is a percentage: 50 turns 0.75 into 0.375.
 				levelMul *= (((float)Map.SelectedMap[level].opacity) / 100);
 				Microsoft.Xna.Framework.Color color = Microsoft.Xna.Framework.Color.White * levelMul;
-				for (int x = topLeft.X; x < buttomRight.X && x < Map.SelectedMap.GridSize.X; x++)
-					for (int y = topLeft.Y; y < buttomRight.Y && y < Map.SelectedMap.GridSize.Y; y++)
+				for (int x = topLeft.X; x < bottomRight.X && x < Map.SelectedMap.GridSize.X; x++)
+					for (int y = topLeft.Y; y < bottomRight.Y && y < Map.SelectedMap.GridSize.Y; y++)
 					{
 						global::Map.TileStruct thisTile = Map.SelectedMap[level][x, y];
 						if (thisTile != null)

@@ -139,18 +139,18 @@ namespace Map_Creator.MainForm.Controls
         /// Draws the grid of the TilesPanel.
         /// </summary>
         /// <param name="topLeft"></param>
-        /// <param name="buttomRight"></param>
-        private void DrawGrid(Point topLeft, Point buttomRight)
+        /// <param name="bottomRight"></param>
+        private void DrawGrid(Point topLeft, Point bottomRight)
         {
             if (IsDrawGrid)
             {
                 // The loops are also bounded by the tileset's size in tiles, so no grid is drawn
                 // past the image edge when the clip area reaches beyond it.
                 for (int x = topLeft.X;
-                     x < buttomRight.X && x < Map.SelectedMap.CurrentTileSet.TilesSize.X; x++)
+                     x < bottomRight.X && x < Map.SelectedMap.CurrentTileSet.TilesSize.X; x++)
                 {
                     for (int y = topLeft.Y;
-                         y < buttomRight.Y && y < Map.SelectedMap.CurrentTileSet.TilesSize.Y; y++)
+                         y < bottomRight.Y && y < Map.SelectedMap.CurrentTileSet.TilesSize.Y; y++)
                     {
                         xnaGraphics.DrawRectangle(new Rectangle(x * Map.SelectedMap.TileSize,
                                                                 y * Map.SelectedMap.TileSize, Map.SelectedMap.TileSize, Map.SelectedMap.TileSize),
