@@ -27,31 +27,31 @@ namespace Map_Creator
             {
                 // The prefix is the UTF-16 byte count, not the character count, so "Map" is stored as
                 // 6.
-                byte[] read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(map.Name));
+                byte[] bytes = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(map.Name));
                 // BitConverter gives 4 bytes for an int, so the length field is always 4 bytes.
-                stream.Write(read, 0, 4);
-                read = Encoding.Unicode.GetBytes(map.Name);
-                stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(map.GridSize.X);
-                stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(map.GridSize.Y);
-                stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(map.TileSize);
-                stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(map.Levels);
-                stream.Write(read, 0, read.Length);
-                read = BitConverter.GetBytes(map.Sets);
-                stream.Write(read, 0, read.Length);
+                stream.Write(bytes, 0, 4);
+                bytes = Encoding.Unicode.GetBytes(map.Name);
+                stream.Write(bytes, 0, bytes.Length);
+                bytes = BitConverter.GetBytes(map.GridSize.X);
+                stream.Write(bytes, 0, bytes.Length);
+                bytes = BitConverter.GetBytes(map.GridSize.Y);
+                stream.Write(bytes, 0, bytes.Length);
+                bytes = BitConverter.GetBytes(map.TileSize);
+                stream.Write(bytes, 0, bytes.Length);
+                bytes = BitConverter.GetBytes(map.Levels);
+                stream.Write(bytes, 0, bytes.Length);
+                bytes = BitConverter.GetBytes(map.Sets);
+                stream.Write(bytes, 0, bytes.Length);
 
                 // Layers are written in ascending Level order, and Load adds them in file order.
                 foreach (LayerStruct lay in lays.OrderBy((l) => l.Level))
                 {
-                    read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(lay.Name));
-                    stream.Write(read, 0, 4);
-                    read = Encoding.Unicode.GetBytes(lay.Name);
-                    stream.Write(read, 0, read.Length);
-                    read = BitConverter.GetBytes(lay.Level);
-                    stream.Write(read, 0, read.Length);
+                    bytes = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(lay.Name));
+                    stream.Write(bytes, 0, 4);
+                    bytes = Encoding.Unicode.GetBytes(lay.Name);
+                    stream.Write(bytes, 0, bytes.Length);
+                    bytes = BitConverter.GetBytes(lay.Level);
+                    stream.Write(bytes, 0, bytes.Length);
                     // Cells are written column by column (x outer, y inner), with 4 bytes per cell. A
                     // 10x8 grid therefore takes 320 bytes per layer.
                     for (int x = 0; x < map.GridSize.X; x++)
@@ -62,17 +62,17 @@ namespace Map_Creator
                             {
                                 // An empty cell is stored as the pair (-1, -1). Load treats only that
                                 // exact pair as empty.
-                                read = BitConverter.GetBytes((short)-1);
-                                stream.Write(read, 0, read.Length);
-                                read = BitConverter.GetBytes((short)-1);
-                                stream.Write(read, 0, read.Length);
+                                bytes = BitConverter.GetBytes((short)-1);
+                                stream.Write(bytes, 0, bytes.Length);
+                                bytes = BitConverter.GetBytes((short)-1);
+                                stream.Write(bytes, 0, bytes.Length);
                             }
                             else
                             {
-                                read = BitConverter.GetBytes(lay.data[x, y].Value);
-                                stream.Write(read, 0, read.Length);
-                                read = BitConverter.GetBytes(lay.data[x, y].TileSetIndex);
-                                stream.Write(read, 0, read.Length);
+                                bytes = BitConverter.GetBytes(lay.data[x, y].Value);
+                                stream.Write(bytes, 0, bytes.Length);
+                                bytes = BitConverter.GetBytes(lay.data[x, y].TileSetIndex);
+                                stream.Write(bytes, 0, bytes.Length);
                             }
                         }
                     }
@@ -81,25 +81,25 @@ namespace Map_Creator
                 // lowest-indexed set.
                 foreach (TileSetStruct set in sets.OrderBy((s) => s.Index))
                 {
-                    read = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(set.Name));
-                    stream.Write(read, 0, 4);
-                    read = Encoding.Unicode.GetBytes(set.Name);
-                    stream.Write(read, 0, read.Length);
-                    read = BitConverter.GetBytes(set.Index);
-                    stream.Write(read, 0, read.Length);
-                    read = BitConverter.GetBytes(set.TilesImage.Width);
-                    stream.Write(read, 0, read.Length);
-                    read = BitConverter.GetBytes(set.TilesImage.Height);
-                    stream.Write(read, 0, read.Length);
+                    bytes = BitConverter.GetBytes(Encoding.Unicode.GetByteCount(set.Name));
+                    stream.Write(bytes, 0, 4);
+                    bytes = Encoding.Unicode.GetBytes(set.Name);
+                    stream.Write(bytes, 0, bytes.Length);
+                    bytes = BitConverter.GetBytes(set.Index);
+                    stream.Write(bytes, 0, bytes.Length);
+                    bytes = BitConverter.GetBytes(set.TilesImage.Width);
+                    stream.Write(bytes, 0, bytes.Length);
+                    bytes = BitConverter.GetBytes(set.TilesImage.Height);
+                    stream.Write(bytes, 0, bytes.Length);
 
-                    Color[] read2 = new Color[set.TilesImage.Width * set.TilesImage.Height];
-                    set.TilesImage.GetData(read2);
-                    foreach (Color col in read2)
+                    Color[] pixels = new Color[set.TilesImage.Width * set.TilesImage.Height];
+                    set.TilesImage.GetData(pixels);
+                    foreach (Color col in pixels)
                     {
                         // Each pixel is its 4-byte packed value. Load unpacks the low byte as red and
                         // the high byte as alpha to match.
-                        read = BitConverter.GetBytes(col.PackedValue);
-                        stream.Write(read, 0, read.Length);
+                        bytes = BitConverter.GetBytes(col.PackedValue);
+                        stream.Write(bytes, 0, bytes.Length);
                     }
                 }
             }
@@ -188,17 +188,17 @@ namespace Map_Creator
                         for (int y = 0; y < map.GridSize.Y; y++)
                         {
                             stream.Read(read, 0, 2);
-                            short tmp = BitConverter.ToInt16(read, 0);
+                            short value = BitConverter.ToInt16(read, 0);
                             stream.Read(read, 0, 2);
-                            short tmp2 = BitConverter.ToInt16(read, 0);
+                            short tileSetIndex = BitConverter.ToInt16(read, 0);
                             // A cell stays empty only when both shorts are -1, mirroring how Save
                             // writes empty cells.
-                            if (tmp != -1 || tmp2 != -1)
+                            if (value != -1 || tileSetIndex != -1)
                             {
                                 lay.data[x, y] = new Tile()
                                 {
-                                    Value = tmp,
-                                    TileSetIndex = tmp2
+                                    Value = value,
+                                    TileSetIndex = tileSetIndex
                                 };
                             }
                         }
@@ -228,24 +228,24 @@ namespace Map_Creator
                     // The width times height product is taken as a long for the same reason as the
                     // grid size check.
                     EnsureAvailable(stream, (long)width * height, 4);
-                    Microsoft.Xna.Framework.Color[] read2 = new Microsoft.Xna.Framework.Color[height * width];
+                    Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[height * width];
                     for (int col = 0; col < height * width; col++)
                     {
                         stream.Read(read, 0, 4);
-                        int tmp = BitConverter.ToInt32(read, 0);
+                        int packed = BitConverter.ToInt32(read, 0);
                         // The bytes are unpacked low to high as R, G, B, A, which is the reverse
                         // of the packed order Save wrote.
-                        read2[col] = new Microsoft.Xna.Framework.Color((byte)tmp, (byte)(tmp >> 8), (byte)(tmp >> 16), (byte)(tmp >> 24));
+                        pixels[col] = new Microsoft.Xna.Framework.Color((byte)packed, (byte)(packed >> 8), (byte)(packed >> 16), (byte)(packed >> 24));
                     }
                     XNA.GraphicsDeviceService service = XNA.GraphicsDeviceService.AddRef(System.IntPtr.Zero, 0, 0);
                     Texture2D tex = new Texture2D(service.GraphicsDevice, width, height);
                     service.Release(false);
-                    tex.SetData(read2);
+                    tex.SetData(pixels);
                     // The number of tiles per row and column is the image size divided by the tile
                     // size, rounded down. For example, a 256x96 image with 32-pixel tiles gives
                     // 8x3.
-                    Point img = new Point(tex.Width / map.TileSize, tex.Height / map.TileSize);
-                    TileSet set = new TileSet(tex, img, index, map, name);
+                    Point tilesSize = new Point(tex.Width / map.TileSize, tex.Height / map.TileSize);
+                    TileSet set = new TileSet(tex, tilesSize, index, map, name);
                     ExtendedTreeNode node = new ExtendedTreeNode(name, NodeType.TileSet, set);
                     set.Node = node;
                     if (!map.Node.Nodes.ContainsKey("TileSets"))

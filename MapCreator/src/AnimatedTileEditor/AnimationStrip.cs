@@ -149,7 +149,7 @@ namespace Map_Creator.AnimatedTileEditor
             mousePosition.X = MathEx.Clamp(mousePosition.X, 0, Width - 1);
             mousePosition.Y = MathEx.Clamp(mousePosition.Y, 0, Height - 1);
 
-            bool posChange = false;
+            bool inGap = false;
 
             int offsetX = mousePosition.X / (tileSet.AssociatedMap.TileSize + 10);
 
@@ -158,11 +158,11 @@ namespace Map_Creator.AnimatedTileEditor
             // 32-pixel tiles, X = 50 gives slot 1 with remainder 8, so the tile is inserted at 1.
             // X = 60 gives remainder 18, so frame 1 is replaced.
             if ((mousePosition.X - (offsetX * (tileSet.AssociatedMap.TileSize + 10))) < 10)
-                posChange = true;
+                inGap = true;
             
             if (tiles.Count > offsetX)
             {
-                if (posChange)
+                if (inGap)
                 {
                     Insert(offsetX, tileSetControl.GetSelectedTile());
                 }
@@ -187,7 +187,7 @@ namespace Map_Creator.AnimatedTileEditor
             mousePosition.X = MathEx.Clamp(mousePosition.X, 0, Width - 1);
             mousePosition.Y = MathEx.Clamp(mousePosition.Y, 0, Height - 1);
 
-            bool posChange = false;
+            bool inGap = false;
 
             int offsetX = mousePosition.X / (tileSet.AssociatedMap.TileSize + 10);
 
@@ -196,9 +196,9 @@ namespace Map_Creator.AnimatedTileEditor
                 return;
 
             if ((mousePosition.X - (offsetX * (tileSet.AssociatedMap.TileSize + 10))) < 10)
-                posChange = true;
+                inGap = true;
 
-            if (posChange)
+            if (inGap)
                 return; //Do nothing. This means the user clicked on a tile position - but not on a tile
 
             Remove(offsetX);

@@ -96,20 +96,20 @@ namespace Map_Creator.AutoTileEditor
             // Clamping to 0..127 before dividing by 32 keeps the column in 0..3, so a click past
             // the 128-pixel grid lands on the edge cell. Index is column + row*4, e.g. (70,100)
             // gives column 2, row 3, index 14.
-            int clampx = MathEx.Clamp(e.X, 0, 127) / 32;
-            int clampy = MathEx.Clamp(e.Y, 0, 127) / 32;
-            int dx = clampx + clampy * 4;
+            int column = MathEx.Clamp(e.X, 0, 127) / 32;
+            int row = MathEx.Clamp(e.Y, 0, 127) / 32;
+            int index = column + row * 4;
             // A null value clears the cell as an undoable action.
-            actionHandler.AddActionAndExecute(new ArrayReplaceAction(tiles, new int[] { dx }, null));
+            actionHandler.AddActionAndExecute(new ArrayReplaceAction(tiles, new int[] { index }, null));
             this.Invalidate();
         }
 
         private void LeftClick(MouseEventArgs e)
         {
-            int clampx = MathEx.Clamp(e.X, 0, 127) / 32;
-            int clampy = MathEx.Clamp(e.Y, 0, 127) / 32;
-            int dx = clampx + clampy * 4;
-            actionHandler.AddActionAndExecute(new ArrayReplaceAction(tiles, new int[] { dx },
+            int column = MathEx.Clamp(e.X, 0, 127) / 32;
+            int row = MathEx.Clamp(e.Y, 0, 127) / 32;
+            int index = column + row * 4;
+            actionHandler.AddActionAndExecute(new ArrayReplaceAction(tiles, new int[] { index },
                                               tileSetControl.GetSelectedTile()));
             this.Invalidate();
         }

@@ -147,10 +147,10 @@ namespace Map_Creator.MapInfo
                         // Tiles from later sets shift down one index to stay aligned with TileSets
                         // after the removal; a tile whose Value is -1 keeps its index.
                         if (layer[x, y] == null) continue;
-                        var tileSet = layer[x, y].TileSetIndex;
-                        if (tileSet == Index)
+                        var tileSetIndex = layer[x, y].TileSetIndex;
+                        if (tileSetIndex == Index)
                             layer[x, y] = null;
-                        else if (tileSet > Index && layer[x,y].Value != -1)
+                        else if (tileSetIndex > Index && layer[x,y].Value != -1)
                             layer[x, y].TileSetIndex--;
                     }
                 }

@@ -99,8 +99,8 @@ namespace Map_Creator.MainForm.Controls
             int right = (int)Math.Ceiling((float)e.ClipRectangle.Right / (float)MapInfo.Map.SelectedMap.TileSize);
             int bottom = (int)Math.Ceiling((float)e.ClipRectangle.Bottom / (float)MapInfo.Map.SelectedMap.TileSize);
 
-            // screen coordinates
-            Microsoft.Xna.Framework.Rectangle selection = new Microsoft.Xna.Framework.Rectangle(left, top, right - left, bottom - top);
+            // tile coordinates
+            Microsoft.Xna.Framework.Rectangle tilesRect = new Microsoft.Xna.Framework.Rectangle(left, top, right - left, bottom - top);
 
             // real screen coordinates
             int tileSize = MapInfo.Map.SelectedMap.TileSize;
@@ -123,7 +123,7 @@ namespace Map_Creator.MainForm.Controls
             DrawGrid(new Point(left, top), new Point(right, bottom));
 
             // draw selection
-            MapInfo.Map.SelectedMap.CurrentTileSet.Selection.OnDraw(xnaGraphics, selection);
+            MapInfo.Map.SelectedMap.CurrentTileSet.Selection.OnDraw(xnaGraphics, tilesRect);
 
             xnaGraphics.End();
         }

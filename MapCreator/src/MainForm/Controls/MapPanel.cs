@@ -217,7 +217,7 @@ namespace Map_Creator.MainForm.Controls
 			int topLeftY = clipRect.Top / Map.SelectedMap.ZoomedTileSize;
 			int bottomRightX = (int)Math.Ceiling((float)clipRect.Right / Map.SelectedMap.ZoomedTileSize);
 			int bottomRightY = (int)Math.Ceiling((float)clipRect.Bottom / Map.SelectedMap.ZoomedTileSize);
-			var selectionRect = new Rectangle(topLeftX, topLeftY, bottomRightX - topLeftX, bottomRightY - topLeftY);
+			var tilesRect = new Rectangle(topLeftX, topLeftY, bottomRightX - topLeftX, bottomRightY - topLeftY);
 			int tileSize = Map.SelectedMap.TileSize;
 			// Drawing uses base tile size, so the fill area is recomputed from the tile range.
 			var clipRectangle = new Rectangle(topLeftX*tileSize, topLeftY*tileSize, (bottomRightX - topLeftX)*tileSize, (bottomRightY - topLeftY)*tileSize);
@@ -229,13 +229,13 @@ namespace Map_Creator.MainForm.Controls
 			// In Select mode the selection is the painter and is drawn below.
 			if (DrawMode != DrawMode.Select)
 			{
-				Map.SelectedMap.Selection.OnDraw(xnaGraphics, selectionRect);
+				Map.SelectedMap.Selection.OnDraw(xnaGraphics, tilesRect);
 			}
 			DrawGrid(new Point(topLeftX, topLeftY), new Point(bottomRightX, bottomRightY));
 			IPainter painter = painters[DrawMode];
 			if (painter != null)
 			{
-				painter.OnDraw(xnaGraphics, selectionRect);
+				painter.OnDraw(xnaGraphics, tilesRect);
 			}
 			xnaGraphics.End();
 		}

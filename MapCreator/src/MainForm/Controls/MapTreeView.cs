@@ -130,8 +130,7 @@ namespace Map_Creator.MainForm.Controls
             switch (Node.Type)
             {
                 case NodeType.Map:
-                    Map mapNode = Node.Obj as Map;
-                    Map.SelectedMap = mapNode;
+                    Map.SelectedMap = Node.Obj as Map;
                     break;
             }
         }
@@ -157,37 +156,37 @@ namespace Map_Creator.MainForm.Controls
 
                 case NodeType.TileSet:
                     TileSet tileset = Node.Obj as TileSet;
-                    Map mapNode = tileset.AssociatedMap;
+                    Map tileSetMap = tileset.AssociatedMap;
 
                     // change the selected map and the selected tileset on that map
-                    Map.SelectedMap = mapNode;
-                    mapNode.CurrentTileSet = tileset;
+                    Map.SelectedMap = tileSetMap;
+                    tileSetMap.CurrentTileSet = tileset;
                     break;
 
                 case NodeType.DataGrid:
                     // change the selected map and the selected datagrid on that map
                     CustomDataGrid dataGrid = Node.Obj as CustomDataGrid;
-                    Map map2 = dataGrid.AssociatedMap;
+                    Map dataGridMap = dataGrid.AssociatedMap;
 
-                    Map.SelectedMap = map2;
+                    Map.SelectedMap = dataGridMap;
 
                     // if it's map level, make it the map's CurrentDataGrid
                     if (dataGrid.AssociatedTileSet == null)
-                        map2.CurrentDataGrid = dataGrid;
+                        dataGridMap.CurrentDataGrid = dataGrid;
                     else
                     {
                         // if it's tileset level, make it the tileset's CurrentDataGrid
-                        map2.CurrentTileSet = dataGrid.AssociatedTileSet;
-                        map2.CurrentTileSet.CurrentDataGrid = dataGrid;
+                        dataGridMap.CurrentTileSet = dataGrid.AssociatedTileSet;
+                        dataGridMap.CurrentTileSet.CurrentDataGrid = dataGrid;
                     }
                     break;
 
                 case NodeType.ObjectLayer:
                     ObjectLayer ol = Node.Obj as ObjectLayer;
-                    Map map3 = ol.AssociatedMap;
+                    Map objectLayerMap = ol.AssociatedMap;
 
-                    Map.SelectedMap = map3;
-                    map3.CurrentObjectLayer = ol;
+                    Map.SelectedMap = objectLayerMap;
+                    objectLayerMap.CurrentObjectLayer = ol;
                     break;
             }
         }

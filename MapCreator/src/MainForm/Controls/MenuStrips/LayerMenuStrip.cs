@@ -36,12 +36,12 @@ namespace Map_Creator.MainForm.Controls.MenuStrips
 			{
 				tv.BeginUpdate();
 				node.Remove();
-				Layer layer2 = layer.AssociatedMap[layer.Level - 1];
+				Layer swappedLayer = layer.AssociatedMap[layer.Level - 1];
 				// The node is already removed, so Level - 1 is its target index among the
 				// remaining siblings.
 				tn.Nodes.Insert(layer.Level - 1, node);
 				layer.Level--;
-				layer2.Level++;
+				swappedLayer.Level++;
 				tv.SelectedNode = node;
 				tv.EndUpdate();
 				// Clearing first makes the reassignment register as a change even though the same
@@ -66,10 +66,10 @@ namespace Map_Creator.MainForm.Controls.MenuStrips
 			{
 				tv.BeginUpdate();
 				node.Remove();
-				Layer layer2 = layer.AssociatedMap[layer.Level + 1];
+				Layer swappedLayer = layer.AssociatedMap[layer.Level + 1];
 				tn.Nodes.Insert(layer.Level + 1, node);
 				layer.Level++;
-				layer2.Level--;
+				swappedLayer.Level--;
 				tv.SelectedNode = node;
 				tv.EndUpdate();
 				layer.AssociatedMap.CurrentLayer = null;
