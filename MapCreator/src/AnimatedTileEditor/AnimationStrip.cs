@@ -216,8 +216,7 @@ namespace Map_Creator.AnimatedTileEditor
         {
             // Every list edit goes through the undo handler, which records and performs it.
             // Changing the list directly would leave the edit out of undo.
-            ListReplaceAction action = new ListReplaceAction(tiles, pos, tile);
-            actionHandler.AddActionAndExecute(action);
+            actionHandler.AddActionAndExecute(new ListReplaceAction(tiles, pos, tile));
         }
 
         /// <summary>
@@ -225,8 +224,7 @@ namespace Map_Creator.AnimatedTileEditor
         /// </summary>
         private void Insert(int pos, TileStruct tile)
         {
-            ListInsertAction action = new ListInsertAction(tiles, pos, tile);
-            actionHandler.AddActionAndExecute(action);
+            actionHandler.AddActionAndExecute(new ListInsertAction(tiles, pos, tile));
         }
 
         /// <summary>
@@ -234,8 +232,7 @@ namespace Map_Creator.AnimatedTileEditor
         /// </summary>
         private void Remove(int pos)
         {
-            ListRemoveAction action = new ListRemoveAction(tiles, pos);
-            actionHandler.AddActionAndExecute(action);
+            actionHandler.AddActionAndExecute(new ListRemoveAction(tiles, pos));
         }
         #endregion
 

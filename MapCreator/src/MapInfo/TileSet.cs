@@ -120,7 +120,7 @@ namespace Map_Creator.MapInfo
 
             if (!Node.Nodes.ContainsKey("Data Grids"))
                 Node.Nodes.Add("Data Grids", "Data Grids");
-            Node.Nodes["Data Grids"].Nodes.Add(node as TreeNode);
+            Node.Nodes["Data Grids"].Nodes.Add(node);
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Map_Creator.XNA
             float length = (end - start).Length();
 
             // calculate the angle of the line from start to end
-            float angle = (float)System.Math.Atan2((double)(end.Y - start.Y), end.X - start.X);
+            float angle = (float)System.Math.Atan2(end.Y - start.Y, end.X - start.X);
             // The scale stretches the pixel to the line's length. The rotation turns it about its
             // top-left origin at start, so (0,0) to (3,4) gives a 5-pixel line.
             Draw(WhiteTexture, start, null, color, angle, Vector2.Zero, new Vector2(length, 1), SpriteEffects.None, 0);

@@ -96,8 +96,8 @@ namespace Map_Creator.MainForm.Controls
             int top = e.ClipRectangle.Top / MapInfo.Map.SelectedMap.TileSize;
             // Right and bottom round up so a partly exposed tile is still drawn, e.g. with
             // TileSize 32, a clip Right of 70 gives 70 / 32 = 2.19, so the edge is 3.
-            int right = (int)Math.Ceiling((float)e.ClipRectangle.Right / (float)MapInfo.Map.SelectedMap.TileSize);
-            int bottom = (int)Math.Ceiling((float)e.ClipRectangle.Bottom / (float)MapInfo.Map.SelectedMap.TileSize);
+            int right = (int)Math.Ceiling((float)e.ClipRectangle.Right / MapInfo.Map.SelectedMap.TileSize);
+            int bottom = (int)Math.Ceiling((float)e.ClipRectangle.Bottom / MapInfo.Map.SelectedMap.TileSize);
 
             // tile coordinates
             Microsoft.Xna.Framework.Rectangle tilesRect = new Microsoft.Xna.Framework.Rectangle(left, top, right - left, bottom - top);

@@ -48,10 +48,10 @@ namespace Map_Creator.MainForm.Controls
             // This converts the clipped pixel area into a tile range, using floor for the origin
             // and ceiling for the far edge. With 16-pixel tiles, a clip at X = 8 with width 40 gives
             // X = 0, width 3, covering tiles 0 to 2.
-            mapRect.X = (int)Math.Floor((float)viewRect.X / (float)Map.SelectedMap.TileSize);
-            mapRect.Y = (int)Math.Floor((float)viewRect.Y / (float)Map.SelectedMap.TileSize);
-            mapRect.Width = (int)Math.Ceiling((float)viewRect.Right / (float)Map.SelectedMap.TileSize) - mapRect.X;
-            mapRect.Height = (int)Math.Ceiling((float)viewRect.Bottom / (float)Map.SelectedMap.TileSize) - mapRect.Y;
+            mapRect.X = (int)Math.Floor((float)viewRect.X / Map.SelectedMap.TileSize);
+            mapRect.Y = (int)Math.Floor((float)viewRect.Y / Map.SelectedMap.TileSize);
+            mapRect.Width = (int)Math.Ceiling((float)viewRect.Right / Map.SelectedMap.TileSize) - mapRect.X;
+            mapRect.Height = (int)Math.Ceiling((float)viewRect.Bottom / Map.SelectedMap.TileSize) - mapRect.Y;
 
             xnaGraphics.Begin();
 

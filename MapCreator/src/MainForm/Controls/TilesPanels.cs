@@ -51,7 +51,7 @@ namespace Map_Creator.MainForm.Controls
 		{
 			Size size = ((Control) sender).Size;
             // Width adds room for the scroll bar, both 3D borders and 8 pixels of padding.
-            Size = new Size(((Control)sender).Size.Width + SystemInformation.VerticalScrollBarWidth + SystemInformation.Border3DSize.Width * 2 + 8, size.Height);
+            Size = new Size(size.Width + SystemInformation.VerticalScrollBarWidth + SystemInformation.Border3DSize.Width * 2 + 8, size.Height);
 		}
 
 		private void OnTabSelect(object sender, TabControlEventArgs e)

@@ -21,7 +21,7 @@ namespace Map_Creator.RedoUndo.Actions
             // On a redo, layerID holds the ID from the first Do, so the recreated layer is added
             // under the same ID.
             map.AddTopLayer(layerID);
-            layer = (Layer)map[map.Levels - 1];
+            layer = map[map.Levels - 1];
             layerID = layer.ID;
         }
 

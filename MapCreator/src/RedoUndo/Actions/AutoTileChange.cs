@@ -34,15 +34,9 @@ namespace Map_Creator.RedoUndo.Actions
             // Only AutoTile4 and AutoTile5 carry auto data; any other tile type at this position
             // also leaves oldAutoTile null.
             if (tile.Type == TileType.AutoTile4)
-            {
-                AutoTile4 a4 = (AutoTile4)tile;
-                oldAutoTile = a4.AutoData;
-            }
+                oldAutoTile = ((AutoTile4)tile).AutoData;
             else if (tile.Type == TileType.AutoTile5)
-            {
-                AutoTile5 a5 = (AutoTile5)tile;
-                oldAutoTile = a5.AutoData;
-            }
+                oldAutoTile = ((AutoTile5)tile).AutoData;
         }
 
         public void Do()

@@ -60,11 +60,7 @@ namespace Map_Creator.RedoUndo.Actions
             TileStructGrid destGrid = ((Layer)BaseObject.Objects[destLayerID]).data;
 
             foreach(KeyValuePair<Rectangle,CopyGrid> pair in destRectOldGrid)
-            {
-                Rectangle destRect = pair.Key;
-
-                PaintTiles(destGrid, destRect);
-            }
+                PaintTiles(destGrid, pair.Key);
         }
 
         private void PaintTiles(TileStructGrid destGrid, Rectangle destRect)
